@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Boom : Fish
+{
+    public override void Start()
+    {
+        base.Start();
+    }
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,78 @@
+/*
+ * Wraps TJ.CallbackInfo so that every key passes through E2E before reaching the base store. A
+ * TJ.DevKit.EventType key is swapped for the matching TJ.EventType, so a callback set under either
+ * enum is found under the other, and all other keys pass through unchanged. The members use new
+ * rather than override, so the mapping applies only when called through a CallbackInfo reference;
+ * a call through a TJ.CallbackInfo reference skips it.
+ */
+using System.Collections;
+using System;
+
+public class CallbackInfo : TJ.CallbackInfo
+{
+    Hashtable callbacks1 = new Hashtable();
+    Hashtable callbacks2 = new Hashtable();
+    Hashtable callbacks3 = new Hashtable();
+    Hashtable callbacks4 = new Hashtable();
+
+    /// <summary>
+    /// The key is translated before every base call, so Set with a DevKit key and Run with the
+    /// matching TJ key reach the same entry.
+    /// </summary>
+    public new Action Get(object key) { return base.Get(E2E(key)); }
+    public new void Set(object key, Action value) { base.Set(E2E(key), value); }
+    public new void Add(object key, Action value) { base.Add(E2E(key), value); }
+    public new void Run(object key) { base.Run(E2E(key)); }
+
+    /// <summary>
+    /// Maps the twelve DevKit event names one to one, for example 点击 to Click and 统计 to Statistic.
+    /// </summary>
+    object E2E(object key)
+    {
+        if (key is VELMENEX.DevKit.EventType)
+        {
+            switch ((VELMENEX.DevKit.EventType)key)
+            {
+                case VELMENEX.DevKit.EventType.点击: return TJ.EventType.Click;
+                case VELMENEX.DevKit.EventType.关闭: return TJ.EventType.Close;
+                case VELMENEX.DevKit.EventType.曝光: return TJ.EventType.Expose;
+                case VELMENEX.DevKit.EventType.没有广告: return TJ.EventType.NoAds;
+                case VELMENEX.DevKit.EventType.发放奖励: return TJ.EventType.Reward;
+                case VELMENEX.DevKit.EventType.不发奖励: return TJ.EventType.NoReward;
+                case VELMENEX.DevKit.EventType.成功: return TJ.EventType.Success;
+                case VELMENEX.DevKit.EventType.失败: return TJ.EventType.Failure;
+                case VELMENEX.DevKit.EventType.错误: return TJ.EventType.Error;
+                case VELMENEX.DevKit.EventType.取消: return TJ.EventType.Cancel;
+                case VELMENEX.DevKit.EventType.结束: return TJ.EventType.Complete;
+                case VELMENEX.DevKit.EventType.统计: return TJ.EventType.Statistic;
+            }
+        }
+        // Keys that aren't DevKit values, and any DevKit value missing from the switch, come back
+        // as given.
+        return key;
+    }
+
+    /// <summary>
+    /// Applies the same mapping to callbacks taking one to four arguments. Only the key is
+    /// translated; the arguments pass straight to the base call.
+    /// </summary>
+    public new Action<T1> Get<T1>(object key) { return base.Get<T1>(E2E(key)); }
+    public new void Set<T1>(object key, Action<T1> value) { base.Set<T1>(E2E(key), value); }
+    public new void Add<T1>(object key, Action<T1> value) { base.Add<T1>(E2E(key), value); }
+    public new void Run<T1>(object key, T1 t1) { base.Run<T1>(E2E(key), t1); }
+
+    public new Action<T1, T2> Get<T1, T2>(object key) { return base.Get<T1, T2>(E2E(key)); }
+    public new void Set<T1, T2>(object key, Action<T1, T2> value) { base.Set<T1, T2>(E2E(key), value); }
+    public new void Add<T1, T2>(object key, Action<T1, T2> value) { base.Add<T1, T2>(E2E(key), value); }
+    public new void Run<T1, T2>(object key, T1 t1, T2 t2) { base.Run<T1, T2>(E2E(key), t1, t2); }
+
+    public new Action<T1, T2, T3> Get<T1, T2, T3>(object key) { return base.Get<T1, T2, T3>(E2E(key)); }
+    public new void Set<T1, T2, T3>(object key, Action<T1, T2, T3> value) { base.Set<T1, T2, T3>(E2E(key), value); }
+    public new void Add<T1, T2, T3>(object key, Action<T1, T2, T3> value) { base.Add<T1, T2, T3>(E2E(key), value); }
+    public new void Run<T1, T2, T3>(object key, T1 t1, T2 t2, T3 t3) { base.Run<T1, T2, T3>(E2E(key), t1, t2, t3); }
+
+    public new Action<T1, T2, T3, T4> Get<T1, T2, T3, T4>(object key) { return base.Get<T1, T2, T3, T4>(E2E(key)); }
+    public new void Set<T1, T2, T3, T4>(object key, Action<T1, T2, T3, T4> value) { base.Set<T1, T2, T3, T4>(E2E(key), value); }
+    public new void Add<T1, T2, T3, T4>(object key, Action<T1, T2, T3, T4> value) { base.Add<T1, T2, T3, T4>(E2E(key), value); }
+    public new void Run<T1, T2, T3, T4>(object key, T1 t1, T2 t2, T3 t3, T4 t4) { base.Run<T1, T2, T3, T4>(E2E(key), t1, t2, t3, t4); }
+}

@@ -1,0 +1,6 @@
+public class GoalData
+{
+    public int levelIndex;
+    public float[] goalTimes;
+    public float weight;
+}
