@@ -1,14 +1,14 @@
 /*
- * Wraps TJ.CallbackInfo so that every key passes through E2E before reaching the base store. A
- * TJ.DevKit.EventType key is swapped for the matching TJ.EventType, so a callback set under either
+ * Wraps VELMENEX.CallbackInfo so that every key passes through E2E before reaching the base store. A
+ * VELMENEX.DevKit.EventType key is swapped for the matching VELMENEX.EventType, so a callback set under either
  * enum is found under the other, and all other keys pass through unchanged. The members use new
  * rather than override, so the mapping applies only when called through a CallbackInfo reference;
- * a call through a TJ.CallbackInfo reference skips it.
+ * a call through a VELMENEX.CallbackInfo reference skips it.
  */
 using System.Collections;
 using System;
 
-public class CallbackInfo : TJ.CallbackInfo
+public class CallbackInfo : VELMENEX.CallbackInfo
 {
     Hashtable callbacks1 = new Hashtable();
     Hashtable callbacks2 = new Hashtable();
@@ -17,7 +17,7 @@ public class CallbackInfo : TJ.CallbackInfo
 
     /// <summary>
     /// The key is translated before every base call, so Set with a DevKit key and Run with the
-    /// matching TJ key reach the same entry.
+    /// matching VELMENEX key reach the same entry.
     /// </summary>
     public new Action Get(object key) { return base.Get(E2E(key)); }
     public new void Set(object key, Action value) { base.Set(E2E(key), value); }
@@ -33,18 +33,18 @@ public class CallbackInfo : TJ.CallbackInfo
         {
             switch ((VELMENEX.DevKit.EventType)key)
             {
-                case VELMENEX.DevKit.EventType.点击: return TJ.EventType.Click;
-                case VELMENEX.DevKit.EventType.关闭: return TJ.EventType.Close;
-                case VELMENEX.DevKit.EventType.曝光: return TJ.EventType.Expose;
-                case VELMENEX.DevKit.EventType.没有广告: return TJ.EventType.NoAds;
-                case VELMENEX.DevKit.EventType.发放奖励: return TJ.EventType.Reward;
-                case VELMENEX.DevKit.EventType.不发奖励: return TJ.EventType.NoReward;
-                case VELMENEX.DevKit.EventType.成功: return TJ.EventType.Success;
-                case VELMENEX.DevKit.EventType.失败: return TJ.EventType.Failure;
-                case VELMENEX.DevKit.EventType.错误: return TJ.EventType.Error;
-                case VELMENEX.DevKit.EventType.取消: return TJ.EventType.Cancel;
-                case VELMENEX.DevKit.EventType.结束: return TJ.EventType.Complete;
-                case VELMENEX.DevKit.EventType.统计: return TJ.EventType.Statistic;
+                case VELMENEX.DevKit.EventType.点击: return VELMENEX.EventType.Click;
+                case VELMENEX.DevKit.EventType.关闭: return VELMENEX.EventType.Close;
+                case VELMENEX.DevKit.EventType.曝光: return VELMENEX.EventType.Expose;
+                case VELMENEX.DevKit.EventType.没有广告: return VELMENEX.EventType.NoAds;
+                case VELMENEX.DevKit.EventType.发放奖励: return VELMENEX.EventType.Reward;
+                case VELMENEX.DevKit.EventType.不发奖励: return VELMENEX.EventType.NoReward;
+                case VELMENEX.DevKit.EventType.成功: return VELMENEX.EventType.Success;
+                case VELMENEX.DevKit.EventType.失败: return VELMENEX.EventType.Failure;
+                case VELMENEX.DevKit.EventType.错误: return VELMENEX.EventType.Error;
+                case VELMENEX.DevKit.EventType.取消: return VELMENEX.EventType.Cancel;
+                case VELMENEX.DevKit.EventType.结束: return VELMENEX.EventType.Complete;
+                case VELMENEX.DevKit.EventType.统计: return VELMENEX.EventType.Statistic;
             }
         }
         // Keys that aren't DevKit values, and any DevKit value missing from the switch, come back

@@ -47,7 +47,7 @@ public class GoalPanel : MonoBehaviour
         ClosePanel();
         GameManager.Instance.SetLevelGoal(goalData);
         // The goal weight becomes the game view's target length before GameStart is called.
-        ViewManager.Instance.SwitchView(ViewType.Game).GetComponent<GameView>().SetTargetLength(goalData.weight);
+        UIManager.Instance.GetPanel(PanelType.GameView).GetComponent<GameView>().SetTargetLength(goalData.weight);
         GameManager.Instance.GameStart();
         TGAnalyzeEventHelp.AnalyzeEvent("start");
     }

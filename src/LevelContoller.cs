@@ -6,6 +6,10 @@ public struct LevelData
     public int _boy;
     public int _girl;
     public int _badCoin;
+    public int ID;
+    public GameObject prefab;
+    public StageData[] stageData;
+    public float goal;
 	public int NotHasIceBoy()
 	{
 		return _boy - _badCoin;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TGFramework;
 
 public class SoundManger : MonoBehaviour
 {

@@ -17,6 +17,8 @@ public static class TJAds
 		CENTER = 17,
 		TOP = 48,
 		BOTTOM = 80,
+		bottom = 81,//BOTTOM|1: centred bottom banner
+		bt_ey = 84,//lower banner
 	}
 	
 	public class Param : VELMENEX.ADS.Param

@@ -21,11 +21,11 @@ using UnityEngine;
 
 public static class TJApp
 {
-	public static string channel => TJ.APP.Api.channel;
+	public static string channel => VELMENEX.APP.Api.channel;
 
 	public static void Quit()
 	{
-		TJ.APP.Api.Quit();
+		VELMENEX.APP.Api.Quit();
 	}
 	
 	public static void ShowToast(string msg)

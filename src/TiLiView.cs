@@ -33,6 +33,14 @@ public class TiLiView : BasePanel {
 
     public void AdButton()
     {
+        TJADHelp.ShowIncent((ok) =>
+        {
+            if (ok)
+            {
+                gamecontroller._Instance.AddEnergyTime();
+                SyncTime(null);
+            }
+        });
     }
 
     public void Close()
