@@ -196,6 +196,7 @@ public class SettingView : BasePanel
                 }
                 else
                 {
+                    DataMgr.Instance.CoinNum += 500;
                     HintMgr.Instance.ShowToast("500金币兑换成功");
                     HasGive_500_CoinGift = true;
                     return;

@@ -16,8 +16,8 @@ namespace UnityEngine
     {
         static string dataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
 
-        // This machine: neither Android, iPhone nor the Windows editor.
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        // This machine: neither Android, iPhone nor the Windows editor (tests may set another).
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static string identifier => "com.example.game";
 
         // The host may point it elsewhere (stand-in only); PlayerPrefs then load from there.

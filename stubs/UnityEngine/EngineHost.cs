@@ -88,6 +88,7 @@ namespace UnityEngine
             Screen.SetResolution(1080, 1920, true);
             OpenedUrls.Clear();
             QuitRequested = false;
+            Application.platform = RuntimePlatform.LinuxPlayer;
             paced = false;
         }
 
