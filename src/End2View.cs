@@ -65,6 +65,7 @@ public class End2View : BasePanel
     public void GetReward()
     {
         DataMgr.Instance.CoinNum += GlodNum;
+        DataMgr.Instance.DiamondNum += Diamond;
         // Each skill chip goes to HP, shield or speed with equal one-in-three odds.
         for (int i = 0; i < SkillChip; i++)
         {

@@ -29,6 +29,10 @@ namespace Tests
             SkinView.dailyIn = 1;
             GameManager.DailyFuhuo = 0;
             GameManager.GiftViewIsOn = false;
+            // The kit's queues are static too: start them empty, as a new process would.
+            ClearStatic(typeof(VELMENEX.SDK.oppo.mobad.Manager), "natives");
+            ClearStatic(typeof(VELMENEX.SDK.PromoAds.Manager), "iconPromoList");
+            ClearStatic(typeof(VELMENEX.SDK.PromoAds.Manager), "intersPromoList");
             string dir = Path.Combine(Path.GetTempPath(), "fishgame-" + Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = dir;
             if (prefs != null)
@@ -38,6 +42,12 @@ namespace Tests
             GameSetup.Start(new GameOptions { Channel = channel, Shield = shield, Prefs = dir, Seed = seed, Pace = false });
             EngineHost.Run(6f);
             Cmd = new CommandInterpreter();
+        }
+
+        static void ClearStatic(Type type, string field)
+        {
+            object value = type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            value.GetType().GetMethod("Clear").Invoke(value, null);
         }
 
         // Runs a typed command and returns its report.

@@ -13,7 +13,8 @@ namespace Tests
         const string LV = "Canvas/LevelView(Clone)/";
         const string TV = "Canvas/TaskView(Clone)/";
 
-        // A player past the first plays (guide step 5) with `maxLevel` open, on level select.
+        // A player past the first plays (guide step 5) with `maxLevel` open, on level select;
+        // seed 1 makes picking a level offer speed.
         static void LevelSelect(int maxLevel = 0, Action prefs = null)
         {
             Launch.Game(() =>
@@ -23,6 +24,7 @@ namespace Tests
                 prefs?.Invoke();
             });
             Launch.Do("click " + SV + "StartBtn");
+            UnityEngine.Random.InitState(1);
         }
 
         static LevelView Levels()
@@ -53,14 +55,8 @@ namespace Tests
         }
 
         [Fact]
-        public void StartOpensLevelSelectOrTasksOnFirstPlayAndButtonsOpenTheirPanels()
+        public void StartOpensLevelSelectAndTheOtherButtonsOpenTheirPanels()
         {
-            Launch.Game();
-            Launch.Do("click " + SV + "StartBtn");
-            string s = Launch.Screen();
-            Assert.Contains(TV + "StartBtn", s);
-            Assert.DoesNotContain("StartView(Clone)", s);
-
             LevelSelect();
             Assert.Contains(LV + "Levels/Level1 [button]", Launch.Screen());
             Launch.Do("click " + LV + "BackBtn");
@@ -132,11 +128,12 @@ namespace Tests
         }
 
         [Fact]
-        public void TaskScreenShowsTheLevelsThreeTasksAndStartsTheLevel()
+        public void FirstPlaysGoStraightToTheTaskScreenWhichShowsTheLevelsTasksAndStartsIt()
         {
             Launch.Game();
             Launch.Do("click " + SV + "StartBtn");
             string s = Launch.Screen();
+            Assert.DoesNotContain("StartView(Clone)", s);
             Assert.Contains(TV + "Task1/Info \"吃掉3只虾\"\n" + TV + "Task1/Reward \"+30\"", s);
             Assert.Contains(TV + "Task2/Info \"吃掉3只锦鲤\"\n" + TV + "Task2/Reward \"+50\"", s);
             Assert.Contains(TV + "Task3/Info \"吃掉3只海星\"\n" + TV + "Task3/Reward \"+40\"", s);

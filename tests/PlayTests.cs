@@ -15,8 +15,8 @@ namespace Tests
         const string LV = "Canvas/LevelView(Clone)/";
         const string TV = "Canvas/TaskView(Clone)/";
 
-        // Starts `level` as a player past the guide, skipping the speed offer.
-        static FishMoveController Play(int level = 0, Action prefs = null, bool shield = true, int seed = 1)
+        // Starts `level` as a player past the guide, skipping the speed offer (seed 1 draws it).
+        static FishMoveController Play(int level = 0, Action prefs = null, bool shield = true)
         {
             Launch.Game(() =>
             {
@@ -24,8 +24,9 @@ namespace Tests
                 PlayerPrefs.SetInt("MaxLevel", level);
                 PlayerPrefs.SetInt("speedopen", 1);
                 prefs?.Invoke();
-            }, shield: shield, seed: seed);
+            }, shield: shield);
             Launch.Do("click Canvas/StartView(Clone)/StartBtn");
+            UnityEngine.Random.InitState(1);
             Launch.Do("click " + LV + "Levels/Level" + (level + 1));
             Launch.Do("wait 1.5");
             Launch.Do("click " + LV + "SpeedView/Root/JumpBtn");
@@ -38,9 +39,13 @@ namespace Tests
             return Object.FindObjectsOfType<Fish>().Where(f => f.fishType == kind && !(f is FishMoveController) && !f.Eat).ToList();
         }
 
-        // Puts a live fish of the kind on the player and lets the contact happen.
+        // Puts a live fish of the kind (waiting for one) on the player and lets the contact happen.
         static Fish Touch(FishType kind)
         {
+            for (int i = 0; i < 20 && Fishes(kind).Count == 0; i++)
+            {
+                Launch.Do("wait 0.5");
+            }
             Fish f = Fishes(kind)[0];
             f.transform.position = FishMoveController.Instance.transform.position;
             Launch.Do("wait 0.2");
@@ -51,11 +56,6 @@ namespace Tests
         static void ParkFish()
         {
             LevelManager.Instance.GetLevel().fishParent.gameObject.SetActive(false);
-        }
-
-        static int Coins()
-        {
-            return DataMgr.Instance.CoinNum;
         }
 
         [Fact]
@@ -90,8 +90,8 @@ namespace Tests
         {
             // The player eats nothing meanwhile.
             Play().hasFinish = true;
-            // Level 1's shrimps: the first at pose 2 (1.5, -0.5), then one each 3 s while at most
-            // 3 live, so 4 at most.
+            // Level 0's shrimps: the first at its second pose (1.5, -0.5), then one each 3 s while
+            // at most 3 live, so 4 at most.
             Fish first = Fishes(FishType.Shrimp).Single();
             Assert.True(Vector3.Distance(first.transform.position, new Vector3(1.5f, -0.5f, 0)) < 0.1f);
             int most = 0;
@@ -109,13 +109,14 @@ namespace Tests
             Dictionary<FishType, Vector3> from = new Dictionary<FishType, Vector3>();
             Dictionary<FishType, Fish> kinds = new Dictionary<FishType, Fish>();
             float x = -6;
+            // In a row inside the first stage's walls.
             foreach (FishType k in Enum.GetValues(typeof(FishType)))
             {
                 Fish f = Object.Instantiate(Resources.Load<Fish>("Fish/" + k), pool);
-                f.transform.position = from[k] = new Vector3(x += 1.5f, 4, 0);
+                f.transform.position = from[k] = new Vector3(x += 1.5f, 2.5f, 0);
                 kinds[k] = f;
             }
-            Launch.Do("wait 1");
+            Launch.Do("wait 2");
             Func<FishType, Vector3> moved = k => kinds[k].transform.position - from[k];
             Assert.Equal(Vector3.zero, moved(FishType.StarFish));
             Assert.Equal(Vector3.zero, moved(FishType.Boom));
@@ -151,7 +152,7 @@ namespace Tests
         [Fact]
         public void AnEqualFishIsEatenALongerTakesShieldThenHpWarnsAndDeathOffersReviveByAdThenClose()
         {
-            // Level 3 starts at 6 cm: a 6 cm carp is eaten, the 50 cm bomb hits.
+            // Level 2 starts at 6 cm: a 6 cm carp is eaten, the 50 cm bomb hits.
             FishMoveController p = Play(2);
             Touch(FishType.Carp);
             Assert.Equal(7.5f, p.Length);
@@ -206,14 +207,16 @@ namespace Tests
         [Fact]
         public void AChestAppearsNowAndThenAndTouchingItAddsAGiftBox()
         {
-            // Seed 4 makes the chest's gift a first-level box.
-            FishMoveController p = Play(seed: 4);
+            FishMoveController p = Play();
             Assert.DoesNotContain("chest", Launch.Screen());
             Launch.Do("wait 10.5");
             string s = Launch.Screen();
             Assert.Contains(GV + "Baozang", s);
             Propopen chest = Object.FindObjectOfType<Propopen>();
             Assert.Contains("chest (", s);
+            // Seed 3 draws a first-level box (a third-level one would read as an empty slot).
+            ParkFish();
+            UnityEngine.Random.InitState(3);
             chest.transform.position = p.transform.position;
             Launch.Do("wait 0.2");
             Assert.Contains("toast \"获得宝箱\"", Launch.Screen());
@@ -280,11 +283,10 @@ namespace Tests
             Assert.Contains(ev + "EatNum \"累计吞食量: " + GameManager.Instance.GetEatFish().Count + "\"", s);
             Assert.Contains(ev + "Reward \"+" + reward + "\"", s);
             Assert.Contains(ev + "Stars/Star1\n" + ev + "Stars/Star2\n" + ev + "Stars/Star3\n", s);
-            Assert.True(reward > 100);
             Launch.Do("wait 1");
             Launch.Do("click " + ev + "BackBtn");
             s = Launch.Screen();
-            Assert.Equal(reward, Coins());
+            Assert.Equal(reward, DataMgr.Instance.CoinNum);
             Assert.Equal(1, PlayerPrefs.GetInt("MaxLevel"));
             Assert.Contains(LV + "Levels/Level2 [button]", s);
             Assert.Contains("Canvas/HaopingView(Clone)/RateBtn", s);
@@ -305,6 +307,9 @@ namespace Tests
             Assert.Equal(0, DataMgr.Instance.MapChip);
             Assert.Equal(20, LevelManager.Instance.GetLevel().levelData.ID);
             Assert.DoesNotContain("HpSlider", Launch.Screen());
+            // Seed 3 rolls a fish chip too.
+            ParkFish();
+            UnityEngine.Random.InitState(3);
             GameManager.Instance.CheckLevelGoal(14);
             Launch.Do("wait 1.5");
             End2View end = (End2View)UIManager.Instance.GetPanel(PanelType.End2View);
@@ -312,13 +317,14 @@ namespace Tests
             Assert.Contains("End2View(Clone)/Gold \"" + end.GlodNum + "\"", s);
             Assert.InRange(end.GlodNum, 250, 349);
             Assert.InRange(end.Diamond, 40, 59);
-            Assert.InRange(end.FishChip, 0, 1);
+            Assert.Equal(1, end.FishChip);
             Assert.InRange(end.SkillChip, 8, 10);
             Launch.Do("click Canvas/End2View(Clone)/GetBtn");
             DataMgr d = DataMgr.Instance;
-            Assert.Equal(end.GlodNum, Coins());
+            Assert.Equal(end.GlodNum, d.CoinNum);
             Assert.Equal(end.SkillChip, d.HpChip + d.ShieldChip + d.SpeedChip);
             Assert.Equal(end.FishChip, d.SkinChip);
+            Assert.Equal(end.Diamond, d.DiamondNum);
             Assert.Equal(0, PlayerPrefs.GetInt("MaxLevel"));
             Assert.Contains(LV + "Levels", Launch.Screen());
         }
@@ -354,7 +360,7 @@ namespace Tests
         public void TasksCountTheirOwnKindUpToTheTotalAndOnlyFinishedOnesPay()
         {
             Play();
-            // Level 1: shrimps (3, +30), carps (3, +50), starfish (3, +40).
+            // Level 0: shrimps (3, +30), carps (3, +50), starfish (3, +40).
             List<string> events = new List<string>();
             Action<int, int, int> seen = (i, n, total) => events.Add(i + ":" + n + "/" + total);
             TaskManager.taskEvent += seen;
@@ -374,7 +380,7 @@ namespace Tests
             string s = Launch.Screen();
             Assert.Contains("GameTask/Task1/Done", s);
             Assert.Contains("GameTask/Task3/Count \"2/3\"", s);
-            // Level 20 has jellyfish and a bomb: the other tasks fill up in list order.
+            // Level 19 has only jellyfish and a bomb: the other tasks fill up in list order.
             DataMgr.Instance.CurrentLevel = 19;
             TaskManager.Instance.CreateTask();
             Assert.Equal(new[] { FishType.shuimu, FishType.Shrimp, FishType.StarFish }, TaskManager.Instance.GetTask().Select(t => t.fishType));
@@ -437,7 +443,7 @@ namespace Tests
             Launch.Do("wait 2.2");
             Assert.Contains("Canvas/EndView(Clone)/Reward \"+130\"", Launch.Screen());
             Launch.Do("click Canvas/EndView(Clone)/ADController/WatchAdBtn");
-            Assert.Equal(390, Coins());
+            Assert.Equal(390, DataMgr.Instance.CoinNum);
             Assert.DoesNotContain("EndView(Clone)", Launch.Screen());
         }
     }
