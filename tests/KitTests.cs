@@ -43,12 +43,6 @@ namespace Tests
             }
         }
 
-        static bool Shown(string path)
-        {
-            GameObject go = CommandInterpreter.Find(path);
-            return go != null && go.activeInHierarchy;
-        }
-
         // Plays a rewarded video from time scale 0.5: "grant, scale at the grant, scale after",
         // then whether an interstitial followed.
         static string Play(Action<Action<bool>> show)
@@ -240,8 +234,8 @@ namespace Tests
             {
                 Launch.Game(() => Application.platform = RuntimePlatform.IPhonePlayer);
                 Assert.False(TJCfgHelp.TJCfgCanShowAD());
-                Assert.False(Shown("Canvas/StartView(Clone)/EnergyAddBtn"));
-                Assert.False(Shown("Canvas/CoinShow/Add"));
+                Assert.False(Launch.Shown("Canvas/StartView(Clone)/EnergyAddBtn"));
+                Assert.False(Launch.Shown("Canvas/CoinShow/Add"));
                 Application.platform = RuntimePlatform.LinuxPlayer;
                 Assert.True(TJCfgHelp.TJCfgCanShowAD());
             }
@@ -312,13 +306,13 @@ namespace Tests
             Launch.Do("click Canvas/StartView(Clone)/StartBtn");
             Launch.Do("click Canvas/LevelView(Clone)/BoxOpenBtn");
             Launch.Do("click " + native + "CloseBtn");
-            Assert.False(Shown(native));
+            Assert.False(Launch.Shown(native));
             // Shown again: the card takes a native from the queue.
             Launch.Do("click Canvas/GiftView/BackBtn");
             Launch.Do("click Canvas/LevelView(Clone)/BoxOpenBtn");
             string log = Logged(() => Launch.Do("wait 0.2"));
-            Assert.True(Shown(native + "NativeNode"));
-            Assert.False(Shown(native + "Default"));
+            Assert.True(Launch.Shown(native + "NativeNode"));
+            Assert.False(Launch.Shown(native + "Default"));
             string title = CommandInterpreter.Find(native + "NativeNode/Title").GetComponent<UnityEngine.UI.Text>().text;
             Assert.Contains(title, new[] { "抖音短视频", "快手短视频", "西瓜视频", "火山小视频", "今日头条" });
             Assert.NotEqual("", CommandInterpreter.Find(native + "NativeNode/Desc").GetComponent<UnityEngine.UI.Text>().text);
@@ -417,12 +411,12 @@ namespace Tests
             Launch.Do("click Canvas/TaskView(Clone)/StartBtn");
             SkinChange offer = UIManager.Instance.GetPanel(PanelType.LevelView).GetComponent<LevelView>().skin;
             offer.PanelEnter();
-            Assert.True(Shown("Canvas/LevelView(Clone)/SkinChange/Root/Skin5"));
+            Assert.True(Launch.Shown("Canvas/LevelView(Clone)/SkinChange/Root/Skin5"));
             PlayerPrefs.SetInt("UnlockSkin_4", 0);
             PlayerPrefs.SetInt("UnlockSkin_5", 1);
             Launch.Do("key M");
-            Assert.True(Shown("Canvas/LevelView(Clone)/SkinChange/Root/Skin4"));
-            Assert.False(Shown("Canvas/LevelView(Clone)/SkinChange/Root/Skin5"));
+            Assert.True(Launch.Shown("Canvas/LevelView(Clone)/SkinChange/Root/Skin4"));
+            Assert.False(Launch.Shown("Canvas/LevelView(Clone)/SkinChange/Root/Skin5"));
             Assert.InRange(GiftManager._Instance.Boxs[0].HasBox(), 1, 2);
 
             float length = FishMoveController.Instance.Length;

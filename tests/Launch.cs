@@ -56,6 +56,13 @@ namespace Tests
             return Cmd.Execute(line);
         }
 
+        // Whether the object at that path is on screen.
+        public static bool Shown(string path)
+        {
+            GameObject go = CommandInterpreter.Find(path);
+            return go != null && go.activeInHierarchy;
+        }
+
         // The screen as `show` prints it.
         public static string Screen()
         {

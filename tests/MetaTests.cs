@@ -17,12 +17,6 @@ namespace Tests
         const string Skill = "Canvas/SkillView(Clone)/";
         const string Gift = "Canvas/GiftView/";
 
-        static bool Shown(string path)
-        {
-            GameObject go = CommandInterpreter.Find(path);
-            return go != null && go.activeInHierarchy;
-        }
-
         static string Text(string path)
         {
             return CommandInterpreter.Find(path).GetComponent<UnityEngine.UI.Text>().text;
@@ -50,7 +44,7 @@ namespace Tests
             Launch.Do(Start + "SettingBtn");
             Launch.Do("click " + Set + "MusicBtn");
             Launch.Do("click " + Set + "SoundBtn");
-            Assert.True(Shown(Set + "MusicBtn/Off") && Shown(Set + "SoundBtn/Off"));
+            Assert.True(Launch.Shown(Set + "MusicBtn/Off") && Launch.Shown(Set + "SoundBtn/Off"));
             Assert.Equal(0f, SoundManger.Instance.bgAudioSource.volume);
 
             // A new start with the same prefs file.
@@ -59,9 +53,9 @@ namespace Tests
             Assert.Equal(0f, SoundManger.Instance.bgAudioSource.volume);
             Assert.Equal(0f, SoundManger.Instance.soundAudioSource.volume);
             Launch.Do(Start + "SettingBtn");
-            Assert.True(Shown(Set + "MusicBtn/Off") && Shown(Set + "SoundBtn/Off"));
+            Assert.True(Launch.Shown(Set + "MusicBtn/Off") && Launch.Shown(Set + "SoundBtn/Off"));
             Launch.Do("click " + Set + "MusicBtn");
-            Assert.True(Shown(Set + "MusicBtn/On"));
+            Assert.True(Launch.Shown(Set + "MusicBtn/On"));
             Assert.Equal(0.6f, SoundManger.Instance.bgAudioSource.volume);
         }
 
@@ -117,17 +111,17 @@ namespace Tests
                 PlayerPrefs.SetInt("SkinChip", 2);
             });
             Launch.Do(Start + "SkinShopBtn");
-            Assert.True(Shown(Skins + "InUse"));
+            Assert.True(Launch.Shown(Skins + "InUse"));
             Launch.Do("click " + Skins + "RightBtn");
             Assert.Equal("300", Text(Skins + "BuyBtn/Price"));
             Launch.Do("click " + Skins + "BuyBtn");
             Assert.Equal(0, DataMgr.Instance.CoinNum);
-            Assert.True(DataMgr.Instance.IsSkinUnlock(1) && Shown(Skins + "InUse"));
+            Assert.True(DataMgr.Instance.IsSkinUnlock(1) && Launch.Shown(Skins + "InUse"));
 
             // Skin 2 costs 500: too few coins opens the gold panel.
             Launch.Do("click " + Skins + "RightBtn");
             Launch.Do("click " + Skins + "BuyBtn");
-            Assert.True(Shown("Canvas/GoldView(Clone)"));
+            Assert.True(Launch.Shown("Canvas/GoldView(Clone)"));
             Launch.Do("click Canvas/GoldView(Clone)/CloseBtn");
 
             // Two chips and one ad make the three skin 2 needs.
@@ -135,7 +129,7 @@ namespace Tests
             Launch.Do("click " + Skins + "ChipBtn");
             Assert.Equal("(2/3)", Text(Skins + "AdBtn/Num"));
             Launch.Do("click " + Skins + "AdBtn");
-            Assert.True(DataMgr.Instance.IsSkinUnlock(2) && Shown(Skins + "InUse"));
+            Assert.True(DataMgr.Instance.IsSkinUnlock(2) && Launch.Shown(Skins + "InUse"));
             Assert.Equal(0, DataMgr.Instance.SkinChip);
             Assert.Equal(2, DataMgr.Instance.SkinViewSkinIndex);
 
@@ -150,15 +144,15 @@ namespace Tests
             Launch.Game();
             Launch.Do(Start + "SkinShopBtn");
             Launch.Do("click Canvas/SkinView(Clone)/WaterTab");
-            Assert.False(Shown(Skins));
-            Assert.True(Shown(Waters + "InUse"));
+            Assert.False(Launch.Shown(Skins));
+            Assert.True(Launch.Shown(Waters + "InUse"));
             Launch.Do("click " + Waters + "RightBtn");
             Assert.Equal("(0/2)", Text(Waters + "AdBtn/Num"));
             Assert.Contains("toast \"碎片不足\"", Launch.Do("click " + Waters + "ChipBtn") + "\n" + Launch.Screen());
             Launch.Do("click " + Waters + "AdBtn");
             Assert.Equal("(1/2)", Text(Waters + "AdBtn/Num"));
             Launch.Do("click " + Waters + "AdBtn");
-            Assert.True(DataMgr.Instance.IsWaterUnlock(1) && Shown(Waters + "InUse"));
+            Assert.True(DataMgr.Instance.IsWaterUnlock(1) && Launch.Shown(Waters + "InUse"));
             Assert.Equal(1, DataMgr.Instance.WaterSkinViewSkinIndex);
             Assert.Equal("Water1", GameManager.Instance.Water2D.mainTexture.name);
         }
@@ -170,17 +164,17 @@ namespace Tests
             Launch.Do(Start + "SkillBtn");
             Assert.Equal("4/4", Text(Skill + "ShieldChip"));
             Assert.Equal(150, DataMgr.Instance.CoinNum);
-            Assert.True(Shown(Skill + "Guide"));
+            Assert.True(Launch.Shown(Skill + "Guide"));
             Launch.Do("click " + Skill + "ShieldBtn");
             Assert.Equal(1, DataMgr.Instance.ShieldMaxNum);
             Assert.Equal(0, DataMgr.Instance.ShieldChip);
             Assert.Equal(0, DataMgr.Instance.CoinNum);
-            Assert.True(Shown(Skill + "Guide1"));
+            Assert.True(Launch.Shown(Skill + "Guide1"));
             Assert.Equal(4, DataMgr.Instance.GetGuide());
 
             // Chips but no coins left for HP.
             Launch.Do("click " + Skill + "HpBtn");
-            Assert.True(Shown("Canvas/Gold2View(Clone)"));
+            Assert.True(Launch.Shown("Canvas/Gold2View(Clone)"));
             Assert.Equal(0, DataMgr.Instance.HpMaxNum);
         }
 
@@ -207,7 +201,7 @@ namespace Tests
 
             // Three chips are too few whatever the coins.
             Launch.Do("click " + Skill + "SpeedBtn");
-            Assert.True(Shown("Canvas/Gold2View(Clone)"));
+            Assert.True(Launch.Shown("Canvas/Gold2View(Clone)"));
             Assert.Equal(0, DataMgr.Instance.SpeedMaxNum);
 
             // Level 4 costs 350: one coin short is refused, the exact sum is taken.
@@ -229,9 +223,9 @@ namespace Tests
         {
             Launch.Game();
             Launch.Do(Start + "GoldAddBtn");
-            Assert.False(Shown("Canvas/GoldView(Clone)/ShowMoney"));
+            Assert.False(Launch.Shown("Canvas/GoldView(Clone)/ShowMoney"));
             Launch.Do("wait 1.1");
-            Assert.True(Shown("Canvas/GoldView(Clone)/ShowMoney"));
+            Assert.True(Launch.Shown("Canvas/GoldView(Clone)/ShowMoney"));
             Launch.Do("click Canvas/GoldView(Clone)/AdBtn");
             Assert.Equal(450, DataMgr.Instance.CoinNum);
             Assert.Contains("Canvas/Coins/Coin(Clone)", Launch.Screen());
@@ -252,7 +246,7 @@ namespace Tests
             });
             OpenGifts();
             Launch.Do("wait 1.1");
-            Assert.True(Shown(Gift + "Boxes/Box1/OpenText"));
+            Assert.True(Launch.Shown(Gift + "Boxes/Box1/OpenText"));
             Launch.Do("click " + Gift + "Boxes/Box1/OpenBtn");
             Launch.Do("wait 3");
             // A Lv2 box: 70-89 coins, 9-11 diamonds; the slot is free again.
@@ -274,7 +268,7 @@ namespace Tests
             Launch.Do("click " + Gift + "StartBtn");
             Assert.Equal(chips - 4, DataMgr.Instance.MapChip);
             Assert.Equal(20, DataMgr.Instance.CurrentLevel);
-            Assert.True(Shown("Canvas/TaskView(Clone)"));
+            Assert.True(Launch.Shown("Canvas/TaskView(Clone)"));
         }
 
         [Fact]
@@ -348,7 +342,7 @@ namespace Tests
             Assert.True(AsksAfter(0, 0, 1));
             Launch.Do("click Canvas/HaopingView(Clone)/RateBtn");
             Assert.Equal(100, DataMgr.Instance.CoinNum);
-            Assert.False(Shown("Canvas/HaopingView(Clone)"));
+            Assert.False(Launch.Shown("Canvas/HaopingView(Clone)"));
             Assert.Contains("toast \"恭喜获得100金币\"", Launch.Screen());
             Assert.Equal(1, PlayerPrefs.GetInt("GameHasComment"));
         }
