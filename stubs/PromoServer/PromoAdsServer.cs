@@ -117,6 +117,7 @@ namespace StandIns
         {
             string path = context.Request.Url.AbsolutePath;
             HttpListenerResponse response = context.Response;
+            Console.Error.WriteLine("PromoAdsServer: " + context.Request.HttpMethod + " " + path);
             if (context.Request.HttpMethod != "GET")
             {
                 Send(response, 405, "text/plain", Encoding.UTF8.GetBytes("GET only"));
