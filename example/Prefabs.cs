@@ -448,7 +448,8 @@ namespace Example
             level.player = player;
             level.fishParent = B.Go("Fishes", t).transform;
 
-            // Stage i: walls around the stage's water, and a camera that sees it.
+            // Stage i: walls around the stage's water (their inner edges are the data's camera bounds),
+            // and a camera that sees it.
             float[] w = { 7, 10, 14 }, h = { 5, 7, 10 }, size = { 16, 20, 24 };
             level.stageBorders = B.Array(3, i =>
             {
@@ -523,7 +524,9 @@ namespace Example
             Carb crab = f as Carb;
             if (crab != null)
             {
+                // A crab falls to the stage floor and walks it.
                 crab.rigidbody = rb;
+                rb.gravityScale = 1;
             }
             EngineHost.RegisterResource("Fish/" + type, g);
         }

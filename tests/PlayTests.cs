@@ -79,10 +79,11 @@ namespace Tests
             Launch.Do("release Canvas/Joystick/Stick/SpeedBtn");
             Launch.Do("wait 20");
             Assert.Contains("Canvas/Joystick/Stick/SpeedBtn\n", Launch.Screen());
-            // The camera follows but stops at the first stage's right border (x = 2).
-            Launch.Do("drag 100 0 2");
-            Assert.True(p.transform.position.x > 3f);
-            Assert.Equal(2f, Camera.main.transform.position.x, 1);
+            // The first stage's right wall (inner edge x = 6.5) stops the fish, and the camera,
+            // bound to that edge, keeps it in view.
+            Launch.Do("drag 100 0 6");
+            Assert.Equal(6.5f, p.GetComponent<Collider2D>().bounds.max.x, 2);
+            Assert.InRange(Camera.main.WorldToViewportPoint(p.transform.position).x, 0.4f, 0.6f);
         }
 
         [Fact]
@@ -108,7 +109,7 @@ namespace Tests
             Transform pool = LevelManager.Instance.GetLevel().fishParent.parent;
             Dictionary<FishType, Vector3> from = new Dictionary<FishType, Vector3>();
             Dictionary<FishType, Fish> kinds = new Dictionary<FishType, Fish>();
-            float x = -6;
+            float x = -7;
             // In a row inside the first stage's walls.
             foreach (FishType k in Enum.GetValues(typeof(FishType)))
             {
@@ -120,13 +121,18 @@ namespace Tests
             Func<FishType, Vector3> moved = k => kinds[k].transform.position - from[k];
             Assert.Equal(Vector3.zero, moved(FishType.StarFish));
             Assert.Equal(Vector3.zero, moved(FishType.Boom));
-            // Crabs walk and birds fly straight across; the others swim about.
-            Assert.True(Mathf.Abs(moved(FishType.Carb).x) > 0.5f && moved(FishType.Carb).y == 0);
+            // Crabs fall to the floor (inner edge y = -4.5) and walk it, birds fly straight across;
+            // the others swim about.
+            Assert.True(Mathf.Abs(moved(FishType.Carb).x) > 0.5f);
+            Assert.Equal(-4.5f, kinds[FishType.Carb].GetComponent<Collider2D>().bounds.min.y, 2);
             Assert.True(Mathf.Abs(moved(FishType.Bird).x) > 0.5f && moved(FishType.Bird).y == 0);
             foreach (FishType k in new[] { FishType.Shrimp, FishType.Carp, FishType.Tynny, FishType.shuimu })
             {
                 Assert.True(moved(k).magnitude > 0.5f, k + " stayed");
             }
+            // The crab walks right from x = 0.5 and turns at the right wall.
+            Launch.Do("wait 5");
+            Assert.True(kinds[FishType.Carb].dir.x < 0);
         }
 
         [Fact]

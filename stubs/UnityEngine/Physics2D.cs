@@ -1,7 +1,8 @@
 // Stand-in for Unity's 2D physics (this project's engine stand-in; see README), kept plain:
 // bodies move by velocity and gravity, colliders are axis-aligned boxes (rotation ignored), and
 // overlapping pairs get OnTriggerXxx2D (either is a trigger) or OnCollisionXxx2D (a body on at
-// least one side) on every MonoBehaviour of both objects. No collision response.
+// least one side) on every MonoBehaviour of both objects. The one response: a dynamic body's solid
+// collider is pushed out of a solid collider that has no body (a wall); no mass, bounce or friction.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,7 +15,10 @@ namespace UnityEngine
 
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 
-        // One fixed step: move the bodies, then send the contact messages.
+        // What a body keeps inside a wall after the push, so that it stays in contact.
+        const float Skin = 1e-4f;
+
+        // One fixed step: move the bodies, push them out of walls, then send the contact messages.
         internal static void Step(float dt)
         {
             foreach (Rigidbody2D rb in bodies.ToArray())
@@ -26,6 +30,15 @@ namespace UnityEngine
             }
             List<Collider2D> live = colliders.FindAll(c => c.enabled && c.gameObject.activeInHierarchy);
             live.ForEach(c => c.box = c.bounds);
+            List<Collider2D> walls = live.FindAll(w => !w.isTrigger && w.attachedRigidbody == null);
+            foreach (Collider2D c in live)
+            {
+                Rigidbody2D rb = c.isTrigger ? null : c.attachedRigidbody;
+                if (rb != null && !rb.isKinematic)
+                {
+                    walls.ForEach(w => PushOut(rb, c, w));
+                }
+            }
             live.Sort((p, q) => p.box.min.x.CompareTo(q.box.min.x));
             var now = new Dictionary<(int, int), (Collider2D a, Collider2D b, bool trigger)>();
             for (int i = 0; i < live.Count; i++)
@@ -57,6 +70,33 @@ namespace UnityEngine
                     Send(pair.Value, 2);
                 }
             }
+        }
+
+        // Along the axis of the smaller overlap; the body stops on that axis.
+        static void PushOut(Rigidbody2D rb, Collider2D c, Collider2D wall)
+        {
+            Bounds a = c.box, b = wall.box;
+            float dx = Mathf.Min(a.max.x, b.max.x) - Mathf.Max(a.min.x, b.min.x);
+            float dy = Mathf.Min(a.max.y, b.max.y) - Mathf.Max(a.min.y, b.min.y);
+            if (dx <= 0f || dy <= 0f)
+            {
+                return;
+            }
+            Vector2 v = rb.velocity;
+            Vector3 push = Vector3.zero;
+            if (dx < dy)
+            {
+                push.x = Mathf.Max(0f, dx - Skin) * (a.center.x < b.center.x ? -1f : 1f);
+                v.x = 0f;
+            }
+            else
+            {
+                push.y = Mathf.Max(0f, dy - Skin) * (a.center.y < b.center.y ? -1f : 1f);
+                v.y = 0f;
+            }
+            rb.velocity = v;
+            rb.transform.position += push;
+            c.box = c.bounds;
         }
 
         // phase: 0 Enter, 1 Stay, 2 Exit. A destroyed collider ends its contacts silently.
