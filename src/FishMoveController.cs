@@ -42,6 +42,7 @@ public class FishMoveController : Fish
         MaxHp = DataMgr.Instance.GetHp()*(DataMgr.Instance.IsAdHp?2:1);
         Hp = MaxHp;
         Shield = DataMgr.Instance.GetShield();
+        GameManager.Instance.RefreshPlayerShield(Shield);
         Length = DataMgr.Instance.levelDataList[DataMgr.Instance.CurrentLevel].stageData[0].stageGoal;
         ChangeSize();
         var ls = GetComponentsInChildren<SpriteRenderer>();

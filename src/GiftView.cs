@@ -110,6 +110,7 @@ public class GiftView : MonoBehaviour
 		}
 		RewardView.localScale = Vector3.zero;
 		RewardView.gameObject.SetActive (true);
+		glod = skillChip = diamond = mapChip = 0;
 		CloseRewardBtn.gameObject.SetActive (false);
         RewardView.DOScale(Vector3.one, 0.2f).OnComplete(() => {
             StartCoroutine(Ani(Glod, SkillChip, Diamond, MapChip,Box));
@@ -212,6 +213,10 @@ public class GiftView : MonoBehaviour
 			DataMgr.Instance.MapChip -= 4;
             DataMgr.Instance.CurrentLevel = 20;
             Debug.Log(DataMgr.Instance.CurrentLevel);
+            for (int i = 0; i < gamedata.Instance.Fishlist.Count; i++)
+            {
+                gamedata.Instance.Fishlist[i] = 0;
+            }
             GameManager.GiftViewIsOn = false;
             UIManager.Instance.TaskViewEnter();
             OnExit();

@@ -104,6 +104,7 @@ public class StartView : BasePanel
 		if (DataMgr.Instance.GetGuide()==0|| DataMgr.Instance.GetGuide()==4)
 		{
 			DataMgr.Instance.IsADSpeed = true;
+			DataMgr.Instance.CurrentLevel = DataMgr.Instance.GetGuide() == 4 ? 1 : 0;
 			UIManager.Instance.TaskViewEnter();
 			OnExit();
 			return ;

@@ -143,9 +143,10 @@ namespace Tests
             Assert.Contains("GameTask/Task3/Count \"0/3\"", s);
             Assert.Contains("player (0, 0) length 5 hp 100/100 shield 10 stage 0", s);
 
-            // Guide step 4 plays the second level and moves the guide on.
+            // Guide step 4 shows and plays the second level's tasks and moves the guide on.
             Launch.Game(() => PlayerPrefs.SetInt("HasGuide", 4));
             Launch.Do("click " + SV + "StartBtn");
+            Assert.Contains(TV + "Task1/Info \"吃掉3只海星\"", Launch.Screen());
             Launch.Do("click " + TV + "StartBtn");
             Assert.Equal(1, DataMgr.Instance.CurrentLevel);
             Assert.Equal(5, DataMgr.Instance.GetGuide());

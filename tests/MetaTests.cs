@@ -264,6 +264,16 @@ namespace Tests
             Assert.InRange(DataMgr.Instance.CoinNum - coins, 70, 89);
             Launch.Do("click " + Gift + "RewardView/CloseBtn");
 
+            // A Lv1 box that rolls no map chips (seed 3) shows and pays none after one that did.
+            int maps = DataMgr.Instance.MapChip;
+            GiftManager._Instance.AddBoxGift(1);
+            DataMgr.Instance.DiamondNum = 100;
+            UnityEngine.Random.InitState(3);
+            Launch.Do("click " + Gift + "Boxes/Box1/DiaBtn");
+            Launch.Do("wait 3");
+            Assert.False(Launch.Shown(Gift + "RewardView/MapChip"));
+            Assert.Equal(maps, DataMgr.Instance.MapChip);
+
             int chips = DataMgr.Instance.MapChip;
             Launch.Do("click " + Gift + "StartBtn");
             Assert.Equal(chips - 4, DataMgr.Instance.MapChip);

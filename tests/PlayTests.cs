@@ -189,6 +189,13 @@ namespace Tests
             Assert.Contains(LV + "Levels", s);
             Assert.DoesNotContain("GameView(Clone)", s);
             Assert.DoesNotContain("player (", s);
+
+            // The next level's shield bar shows the new fish's full shield.
+            Launch.Do("click " + LV + "Levels/Level3");
+            Launch.Do("wait 1.5");
+            Launch.Do("click " + LV + "SpeedView/Root/JumpBtn");
+            Launch.Do("click " + TV + "StartBtn");
+            Assert.Contains(GV + "ShieldSlider slider=1\n", Launch.Screen());
         }
 
         [Fact]
@@ -308,7 +315,10 @@ namespace Tests
             });
             Launch.Do("click Canvas/StartView(Clone)/StartBtn");
             Launch.Do("click " + LV + "BoxOpenBtn");
+            // Starfish left at their live limit by a level before don't hold level 20 back.
+            gamedata.Instance.Fishlist[6] = 3;
             Launch.Do("click Canvas/GiftView/StartBtn");
+            Assert.Equal(0, gamedata.Instance.Fishlist[6]);
             Launch.Do("click " + TV + "StartBtn");
             Assert.Equal(0, DataMgr.Instance.MapChip);
             Assert.Equal(20, LevelManager.Instance.GetLevel().levelData.ID);
