@@ -16,6 +16,9 @@ namespace Tests
 {
     public class KitTests
     {
+        // The sample natives' shared logo on the promo server stand-in.
+        const string Logo = "http://console.promo.example:8089/img/logo.png";
+
         // The log lines written while a runs.
         static string Logged(Action a)
         {
@@ -317,14 +320,27 @@ namespace Tests
             Assert.Contains(title, new[] { "抖音短视频", "快手短视频", "西瓜视频", "火山小视频", "今日头条" });
             Assert.NotEqual("", CommandInterpreter.Find(native + "NativeNode/Desc").GetComponent<UnityEngine.UI.Text>().text);
             Assert.Contains("ShowNativeCustom = ", log);
+            // Its three pictures load from the promo server stand-in into the file cache.
+            string index = Path.Combine(Application.persistentDataPath, "FileCache", "fileDir");
+            Func<Dictionary<string, string>> cached = () => File.Exists(index) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(index)) : new Dictionary<string, string>();
+            WaitFor(() => cached().Count == 3);
+            foreach (string picture in new[] { "Icon", "Image", "Logo" })
+            {
+                Assert.NotEqual("Blank", CommandInterpreter.Find(native + "NativeNode/" + picture).GetComponent<UnityEngine.UI.Image>().sprite.name);
+            }
+            string logo = cached()[Logo];
+            // The next native's pictures are new; its logo is the one on disk.
             Assert.Contains("ClickNativeCustom = ", Logged(() => Launch.Do("click " + native + "NativeNode")));
+            WaitFor(() => cached().Count == 5);
+            Assert.Equal(5, cached().Count);
+            Assert.Equal(logo, cached()[Logo]);
         }
 
         [Fact]
         public void FileCacheDownloadsOnceThenServesFromDisk()
         {
             Launch.Game();
-            string url = "http://console.promo.example:8089/img/cache1.png";
+            string url = Logo;
             string first = null;
             FileCache.Get(url, (string path) => first = path);
             WaitFor(() => first != null);

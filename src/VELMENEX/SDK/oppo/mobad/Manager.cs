@@ -60,38 +60,38 @@ namespace VELMENEX.SDK.oppo.mobad
                             UnityEngine.Debug.Log("编辑器模式...");
                             nele = new NativeData();
                             nele.guid = Guid.New();
-                            nele.logoUrl = "https://adsfs.oppomobile.com/union/adlogo/o_1512387525231.png";
+                            nele.logoUrl = "http://console.promo.example:8089/img/logo.png";
                             switch (Random.Range(0, 5))
                             {
                                 case 0:
                                     nele.title = "抖音短视频";
                                     nele.desc = "牙膏皮不要扔，这样做秒变神器";
-                                    nele.iconUrl = "https://cdopic0.oppomobile.com/img/201903/26/d3c4a61494b0bc3dadbf31e9cf3d7109.png";
-                                    nele.imgUrl = "https://adsfs.oppomobile.com/res/v2/default/mat_pic/201907/25/1000055198_1564038648505.jpg";
+                                    nele.iconUrl = "http://console.promo.example:8089/img/icon0.png";
+                                    nele.imgUrl = "http://console.promo.example:8089/img/img0.png";
                                     break;
                                 case 1:
                                     nele.title = "快手短视频";
                                     nele.desc = "菜农实拍，你吃过这种菜吗？";
-                                    nele.iconUrl = "https://apissl.ksapisrv.com/rest/n/promotion/image/45e2363e389c43db92bc7dc1c413a67e.jpg";
-                                    nele.imgUrl = "https://apissl.ksapisrv.com/rest/n/promotion/image/45e2363e389c43db92bc7dc1c413a67e.jpg";
+                                    nele.iconUrl = "http://console.promo.example:8089/img/icon1.png";
+                                    nele.imgUrl = "http://console.promo.example:8089/img/img1.png";
                                     break;
                                 case 2:
                                     nele.title = "西瓜视频";
                                     nele.desc = "现在农村6大怪，几乎村村都有";
-                                    nele.iconUrl = "https://cdopic0.oppomobile.com/img/201904/17/63f3859bcf5c9780de12eb2c6395538d.png";
-                                    nele.imgUrl = "https://adsfs.oppomobile.com/res/v2/default/mat_pic/201908/08/1000052344_1565249874692.jpg";
+                                    nele.iconUrl = "http://console.promo.example:8089/img/icon2.png";
+                                    nele.imgUrl = "http://console.promo.example:8089/img/img2.png";
                                     break;
                                 case 3:
                                     nele.title = "火山小视频";
                                     nele.desc = "苍蝇最怕啥？农村奶奶教你一招";
-                                    nele.iconUrl = "https://cdopic0.oppomobile.com/img/201901/15/a0a537626daa88466c73e4d288e78474.png";
-                                    nele.imgUrl = "https://adsfs.oppomobile.com/res/v2/default/mat_pic/201908/08/1000052343_1565243196315.jpg";
+                                    nele.iconUrl = "http://console.promo.example:8089/img/icon3.png";
+                                    nele.imgUrl = "http://console.promo.example:8089/img/img3.png";
                                     break;
                                 case 4:
                                     nele.title = "今日头条";
                                     nele.desc = "戴上草帽割麦子，美滋滋";
-                                    nele.iconUrl = "https://cdopic0.oppomobile.com/img/201902/13/8f03a800c5cdede26e69eca83fb0b7bf.png";
-                                    nele.imgUrl = "https://adsfs.oppomobile.com/res/v2/default/mat_pic/201906/06/1000052385_1559802631206.jpg";
+                                    nele.iconUrl = "http://console.promo.example:8089/img/icon4.png";
+                                    nele.imgUrl = "http://console.promo.example:8089/img/img4.png";
                                     break;
                             }
                             break;
