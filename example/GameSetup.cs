@@ -89,7 +89,6 @@ namespace Example
             if (o.Prefs != null)
             {
                 Application.persistentDataPath = o.Prefs;
-                PlayerPrefs.Reload();
             }
             if (o.Seed.HasValue)
             {

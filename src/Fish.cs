@@ -38,7 +38,7 @@ public class Fish : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns the fish's eyes toward dir; the player overrides it.
+    /// Does nothing for a fish; the player overrides it to turn its eyes toward dir.
     /// </summary>
     public virtual void TargetDir(Vector3 dir, bool isLocal = false)
     {

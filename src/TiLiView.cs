@@ -38,7 +38,6 @@ public class TiLiView : BasePanel {
             if (ok)
             {
                 gamecontroller._Instance.AddEnergyTime();
-                SyncTime(null);
             }
         });
     }

@@ -80,16 +80,9 @@ public static class TimerManager
             {
                 timer.next = now + timer.interval;
             }
-            try
+            if (timer.callback != null)
             {
-                if (timer.callback != null)
-                {
-                    timer.callback(new object[0]);
-                }
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
+                timer.callback(new object[0]);
             }
         }
     }

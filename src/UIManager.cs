@@ -33,8 +33,7 @@ public class UIManager
         }
 
         GameObject prefab = Resources.Load<GameObject>(type.ToString());
-        GameObject canvas = GameObject.Find("Canvas");
-        GameObject go = Object.Instantiate(prefab, canvas != null ? canvas.transform : null, false);
+        GameObject go = Object.Instantiate(prefab, GameObject.Find("Canvas").transform, false);
         panel = go.GetComponent<BasePanel>();
         panels[type] = panel;
         return panel;

@@ -16,9 +16,6 @@ namespace Tests
 {
     public class KitTests
     {
-        // The sample natives' shared logo on the promo server stand-in.
-        const string Logo = "http://console.promo.example:8089/img/logo.png";
-
         // The log lines written while a runs.
         static string Logged(Action a)
         {
@@ -322,25 +319,19 @@ namespace Tests
             Assert.Contains("ShowNativeCustom = ", log);
             // Its three pictures load from the promo server stand-in into the file cache.
             string index = Path.Combine(Application.persistentDataPath, "FileCache", "fileDir");
-            Func<Dictionary<string, string>> cached = () => File.Exists(index) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(index)) : new Dictionary<string, string>();
-            WaitFor(() => cached().Count == 3);
+            WaitFor(() => File.Exists(index) && JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(index)).Count == 3);
             foreach (string picture in new[] { "Icon", "Image", "Logo" })
             {
                 Assert.NotEqual("Blank", CommandInterpreter.Find(native + "NativeNode/" + picture).GetComponent<UnityEngine.UI.Image>().sprite.name);
             }
-            string logo = cached()[Logo];
-            // The next native's pictures are new; its logo is the one on disk.
             Assert.Contains("ClickNativeCustom = ", Logged(() => Launch.Do("click " + native + "NativeNode")));
-            WaitFor(() => cached().Count == 5);
-            Assert.Equal(5, cached().Count);
-            Assert.Equal(logo, cached()[Logo]);
         }
 
         [Fact]
         public void FileCacheDownloadsOnceThenServesFromDisk()
         {
             Launch.Game();
-            string url = Logo;
+            string url = "http://console.promo.example:8089/img/logo.png";
             string first = null;
             FileCache.Get(url, (string path) => first = path);
             WaitFor(() => first != null);

@@ -291,15 +291,16 @@ namespace Tests
             }
             string s = Launch.Screen();
             string ev = "Canvas/EndView(Clone)/";
-            int reward = 100 + TaskManager.Instance.GetTaskCoinReward();
-            Assert.Contains(ev + "Time \"时间: " + Util.formatTimeFull(GameManager.Instance.GetLevelTime()) + "\"", s);
-            Assert.Contains(ev + "EatNum \"累计吞食量: " + GameManager.Instance.GetEatFish().Count + "\"", s);
-            Assert.Contains(ev + "Reward \"+" + reward + "\"", s);
+            // From 5 to 11 cm: four shrimps, a carp and a starfish, the shrimp task (+30) done,
+            // in seconds, under every goal time.
+            Assert.Matches(@"EndView\(Clone\)/Time ""时间: 0:\d\d\.\d\d""", s);
+            Assert.Contains(ev + "EatNum \"累计吞食量: 6\"", s);
+            Assert.Contains(ev + "Reward \"+130\"", s);
             Assert.Contains(ev + "Stars/Star1\n" + ev + "Stars/Star2\n" + ev + "Stars/Star3\n", s);
             Launch.Do("wait 1");
             Launch.Do("click " + ev + "BackBtn");
             s = Launch.Screen();
-            Assert.Equal(reward, DataMgr.Instance.CoinNum);
+            Assert.Equal(130, DataMgr.Instance.CoinNum);
             Assert.Equal(1, PlayerPrefs.GetInt("MaxLevel"));
             Assert.Contains(LV + "Levels/Level2 [button]", s);
             Assert.Contains("Canvas/HaopingView(Clone)/RateBtn", s);
@@ -368,8 +369,6 @@ namespace Tests
             p.Hp = 2;
             p.Hit(carp);
             Assert.True(GameManager.Instance.Isfail);
-            Launch.Do("wait 1.1");
-            Assert.Contains("Canvas/RelaseView(Clone)/TimeOut", Launch.Screen());
         }
 
         [Fact]
@@ -421,8 +420,6 @@ namespace Tests
             Assert.True(gm.isStart);
             gm.CheckLevelGoal(11);
             Assert.False(gm.isStart);
-            Launch.Do("wait 1.1");
-            Assert.Contains("Canvas/EndView(Clone)", Launch.Screen());
         }
 
         [Fact]

@@ -82,30 +82,6 @@ namespace DG.Tweening
             return !killed;
         }
 
-        // Stops the tween; with complete, it jumps to the end and calls OnComplete first.
-        public void Kill(bool complete = false)
-        {
-            if (killed)
-            {
-                return;
-            }
-            if (complete)
-            {
-                if (!started)
-                {
-                    started = true;
-                    Begin();
-                }
-                Apply(1f);
-                killed = true;
-                if (onComplete != null)
-                {
-                    onComplete();
-                }
-            }
-            killed = true;
-        }
-
         static float Evaluate(Ease ease, float t)
         {
             switch (ease)

@@ -8,12 +8,11 @@ namespace UnityEngine.EventSystems
     public enum EventTriggerType
     {
         PointerDown,
-        PointerUp,
-        PointerClick
+        PointerUp
     }
 
     // Raises the entries whose eventID matches the pointer event it receives.
-    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         [Serializable]
         public class TriggerEvent : UnityEvent<BaseEventData>
@@ -23,7 +22,7 @@ namespace UnityEngine.EventSystems
         [Serializable]
         public class Entry
         {
-            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public EventTriggerType eventID;
             public TriggerEvent callback = new TriggerEvent();
         }
 
@@ -52,11 +51,6 @@ namespace UnityEngine.EventSystems
         public virtual void OnPointerUp(PointerEventData eventData)
         {
             Raise(EventTriggerType.PointerUp, eventData);
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            Raise(EventTriggerType.PointerClick, eventData);
         }
     }
 }

@@ -27,14 +27,6 @@ namespace UnityEngine.Events
             }
         }
 
-        public void RemoveAllListeners()
-        {
-            if (calls != null)
-            {
-                calls.Clear();
-            }
-        }
-
         // Runtime listeners first, then persistent calls.
         public void Invoke()
         {
@@ -68,14 +60,6 @@ namespace UnityEngine.Events
             if (calls != null)
             {
                 calls.Remove(call);
-            }
-        }
-
-        public void RemoveAllListeners()
-        {
-            if (calls != null)
-            {
-                calls.Clear();
             }
         }
 

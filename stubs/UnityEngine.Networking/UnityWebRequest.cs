@@ -33,7 +33,7 @@ namespace UnityEngine.Networking
     {
     }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         public enum Result
         {
@@ -46,19 +46,12 @@ namespace UnityEngine.Networking
 
         static readonly HttpClient client = new HttpClient();
 
-        volatile bool done;
         UnityWebRequestAsyncOperation operation;
 
         public string url { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public string error { get; private set; }
         public Result result { get; private set; }
-        public long responseCode { get; private set; }
-
-        public bool isDone
-        {
-            get { return done; }
-        }
 
         UnityWebRequest(string url)
         {
@@ -91,7 +84,6 @@ namespace UnityEngine.Networking
                 using (HttpResponseMessage response = await client.GetAsync(url))
                 {
                     byte[] body = await response.Content.ReadAsByteArrayAsync();
-                    responseCode = (long)response.StatusCode;
                     if (downloadHandler != null)
                     {
                         downloadHandler.SetData(body);
@@ -102,7 +94,7 @@ namespace UnityEngine.Networking
                     }
                     else
                     {
-                        error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
+                        error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                         result = Result.ProtocolError;
                     }
                 }
@@ -112,12 +104,7 @@ namespace UnityEngine.Networking
                 error = e.InnerException != null ? e.InnerException.Message : e.Message;
                 result = Result.ConnectionError;
             }
-            done = true;
             operation.SetDone();
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

@@ -3,27 +3,13 @@ namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        [SerializeField] protected float m_MinValue = 0f;
-        [SerializeField] protected float m_MaxValue = 1f;
         [SerializeField] protected float m_Value;
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; this.value = m_Value; }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set { m_MaxValue = value; this.value = m_Value; }
-        }
-
-        // Kept between minValue and maxValue.
+        // Kept between 0 and 1.
         public float value
         {
             get { return m_Value; }
-            set { m_Value = Mathf.Clamp(value, m_MinValue, m_MaxValue); }
+            set { m_Value = Mathf.Clamp01(value); }
         }
     }
 

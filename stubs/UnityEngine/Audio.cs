@@ -25,7 +25,7 @@ namespace UnityEngine
         [SerializeField] float m_Volume = 1f;
         [SerializeField] bool m_Loop;
         [SerializeField] bool m_PlayOnAwake = true;
-        float started = -1f;   // unscaled time of the last Play; -1 when stopped
+        float started = -1f;   // unscaled time of the last Play; -1 before the first
 
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
@@ -34,6 +34,5 @@ namespace UnityEngine
         public bool isPlaying => started >= 0f && m_Clip != null && (m_Loop || Time.unscaledTime < started + m_Clip.length);
 
         public void Play() => started = Time.unscaledTime;
-        public void Stop() => started = -1f;
     }
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
         static readonly ConcurrentDictionary<Type, FieldInfo[]> fields = new ConcurrentDictionary<Type, FieldInfo[]>();
 
         // The clone is placed under parent (or at the scene root), then woken if active.
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, Placement pose)
+        internal static Object Instantiate(Object original, Transform parent, bool worldStays)
         {
             if (original == null)
             {
@@ -48,11 +48,11 @@ namespace UnityEngine
             Vector3 ws = s.lossyScale;
             t.m_Parent = parent;
             (parent != null ? parent.m_Children : Engine.roots).Add(t);
-            if (pose != null || (parent != null && worldStays))
+            if (parent != null && worldStays)
             {
-                t.position = pose != null ? pose.position : s.position;
-                t.rotation = pose != null ? pose.rotation : s.rotation;
-                t.localScale = pose != null ? t.localScale : Transform.Divide(ws, parent.lossyScale);
+                t.position = s.position;
+                t.rotation = s.rotation;
+                t.localScale = Transform.Divide(ws, parent.lossyScale);
             }
             if (clone.activeInHierarchy)
             {

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float FrameTime = 1f / 60f;       // unscaled seconds per frame
         public static bool Pace = false;                // true: Step/Run sleep so frames follow the wall clock
         public static string ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
-        public static Vector3 MousePosition;
         public static List<string> OpenedUrls = new List<string>();  // Application.OpenURL records here
         public static bool QuitRequested;                             // Application.Quit sets it
         public static Action<string> Log = Console.WriteLine;         // Debug.Log* go here

@@ -1,15 +1,12 @@
 // Stand-in for Unity's Input and KeyCode (this project's engine stand-in; see README).
-// The host feeds it: EngineHost.KeyDown/KeyUp, SetAxis and MousePosition.
+// The host feeds it: EngineHost.KeyDown/KeyUp and SetAxis; there is no mouse.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow
+        Escape = 27, A = 97, D = 100, M = 109, N = 110, P = 112
     }
 
     public static class Input
@@ -22,7 +19,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-        public static Vector3 mousePosition => EngineHost.MousePosition;
+        public static Vector3 mousePosition => Vector3.zero;
 
         internal static void Queue(KeyCode key, bool press) => queue.Add((key, press));
 

@@ -69,18 +69,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(Data.ints, key, value);
         public static void SetFloat(string key, float value) => Set(Data.floats, key, value);
         public static void SetString(string key, string value) => Set(Data.strings, key, value ?? "");
-        public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            lock (gate)
-            {
-                if (Remove(key))
-                {
-                    Save();
-                }
-            }
-        }
 
         public static void DeleteAll()
         {

@@ -136,15 +136,15 @@ namespace UnityEngine
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
     }
 
-    // Records what it is told: the last state played and the bools set.
+    // Records the bools set; nothing plays.
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
-        // Stand-in only: the last state given to Play.
-        public string CurrentState { get; private set; }
+        public void Play(string stateName)
+        {
+        }
 
-        public void Play(string stateName) => CurrentState = stateName;
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
     }

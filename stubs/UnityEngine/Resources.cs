@@ -100,7 +100,6 @@ namespace UnityEngine
             return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
         }
 
-        public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
         public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, settings);
     }
 }

@@ -23,10 +23,6 @@ namespace VELMENEX.APP
                         return _channel;
                 }
             }
-            set
-            {
-                _channel = value;
-            }
         }
 
         public static void Quit()
