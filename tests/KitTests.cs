@@ -284,6 +284,25 @@ namespace Tests
                 WaitFor(() => inters.Count > 0);
                 Promo.GetInters(p => inters.Add(p.id));
                 Assert.Equal(new[] { 201, 202 }, inters);
+                // An empty list from the server ends in one request, not in one after another.
+                string file = Path.Combine(AppContext.BaseDirectory, "PromoServer", "promos.json");
+                string data = File.ReadAllText(file);
+                TextWriter err = Console.Error;
+                StringWriter requests = new StringWriter();
+                try
+                {
+                    File.WriteAllText(file, "{\"inters\": []}");
+                    Console.SetError(TextWriter.Synchronized(requests));
+                    Promo.GetInters(p => inters.Add(p.id));
+                    WaitFor(() => false);
+                }
+                finally
+                {
+                    Console.SetError(err);
+                    File.WriteAllText(file, data);
+                }
+                Assert.Single(requests.ToString().Split('\n'), l => l.Contains("GET /api/promo/inters"));
+                Assert.Equal(2, inters.Count);
 
                 Assert.True(Promo.adReady);
                 Promo.OpenUrl(icon);

@@ -95,7 +95,8 @@ namespace VELMENEX.SDK.PromoAds
             {
                 LoadPromo(url, ilist, delegate ()
                 {
-                    GetPromo(url, ilist, action);
+                    // an empty answer ends here, not in another request
+                    if (ilist.Count > 0) GetPromo(url, ilist, action);
                 });
             }
         }
@@ -192,7 +193,8 @@ namespace VELMENEX.SDK.PromoAds
                 float adStartTime = 180f;
                 if (VELMENEX.SDK.redsystem.Manager.config != null && VELMENEX.SDK.redsystem.Manager.config.promoStartTime != null)
                 {
-                    float.TryParse(VELMENEX.SDK.redsystem.Manager.config.promoStartTime, out adStartTime);
+                    float promoStart;
+                    if (float.TryParse(VELMENEX.SDK.redsystem.Manager.config.promoStartTime, out promoStart)) adStartTime = promoStart;
                 }
                 if (Time.realtimeSinceStartup < adStartTime) return false;
                 return true;
