@@ -66,7 +66,7 @@ public class Carp : Fish
     void SetTarget()
     {
         float v1 = dir1 == FishDir.left ? -0.2f : 1.2f;
-        Vector3 v = new Vector3(v1, Random.value, Level._instance.LevelCamera[GameManager.Instance.curStage].transform.position.z);
+        Vector3 v = new Vector3(v1, Random.value, -Level._instance.LevelCamera[GameManager.Instance.curStage].transform.position.z);
         target1 = Level._instance.LevelCamera[GameManager.Instance.curStage].ViewportToWorldPoint(v);
     }
 

@@ -1,5 +1,5 @@
 /*
- * An end-of-run reward panel that shows randomly grown totals of gold, diamonds, fish chips and
+ * An end-of-run reward panel that shows random totals of gold, diamonds, fish chips and
  * skill chips. GetReward grants them, then OnExit leaves to the start or level screen depending on
  * the guide step.
  */
@@ -21,7 +21,7 @@ public class End2View : BasePanel
     public override void OnEnter()
     {
         // The banner request and the current coin text are set before the base panel shows, then
-        // Refresh adds this visit's roll.
+        // Refresh rolls this visit's rewards.
         TJADHelp.ShowDownBanner();
         GlodValueText.text = "" + DataMgr.Instance.CoinNum;
 
@@ -51,15 +51,15 @@ public class End2View : BasePanel
     }
     public void Refresh()
     {
-        // The public counters accumulate over every Refresh call instead of resetting. Each call
-        // adds gold 250-349, diamonds 40-59, fish chips 0 or 1 and skill chips 8-10.
-        GlodNum += UnityEngine.Random.Range(250, 350);
+        // Each call rolls this visit's gold 250-349, diamonds 40-59, fish chips 0 or 1 and skill
+        // chips 8-10.
+        GlodNum = UnityEngine.Random.Range(250, 350);
         GlodText.text = ""+GlodNum;
-        Diamond += UnityEngine.Random.Range(40, 60);
+        Diamond = UnityEngine.Random.Range(40, 60);
         DiamondText.text = "" + Diamond;
-        FishChip += UnityEngine.Random.Range(0, 2);
+        FishChip = UnityEngine.Random.Range(0, 2);
         FishText.text = "" + FishChip;
-        SkillChip += UnityEngine.Random.Range(8, 11); 
+        SkillChip = UnityEngine.Random.Range(8, 11); 
         SkillChipText.text = "" + SkillChip;
     }
     public void GetReward()

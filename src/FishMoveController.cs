@@ -193,7 +193,7 @@ public class FishMoveController : Fish
             SoundManger.Instance.PlaySound("splash11");
             StartCoroutine(wait());
         }
-        if (other.gameObject.tag.Equals("Fish"))
+        if (other.gameObject.tag.Equals("Fish") && !hasFinish)
         {
             Fish f = other.gameObject.GetComponent<Fish>();
             if (f != null && f.Eat == false)
@@ -305,10 +305,10 @@ public class FishMoveController : Fish
     {
         isEnter = true;
         rig.angularVelocity = 0;
-        if (other.gameObject.tag.Equals("Fish"))
+        if (other.gameObject.tag.Equals("Fish") && !hasFinish)
         {
             Fish f = other.gameObject.GetComponent<Fish>();
-            if (f.Length > Length)
+            if (f != null && f.Eat == false && f.Length > Length)
             {
                 Hit(f);
             }
@@ -354,7 +354,7 @@ public class FishMoveController : Fish
                 {
                     Hunt = 9;
                 }
-                else if (Length < 45)
+                else
                 {
                     Hunt = 10;
                 }

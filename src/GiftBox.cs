@@ -8,7 +8,7 @@ public enum BoxTag
     Lv1=1,
 	Lv2,
 	Lv3,
-	n
+	n//an empty slot
 }
 public class GiftBox : MonoBehaviour
 {
@@ -49,7 +49,7 @@ public class GiftBox : MonoBehaviour
     {
         Debug.Log("清除宝箱s" + boxTag);
         TimerManager.Destroy("shuaixn" + (int)Grid);
-        PlayerPrefs.SetInt("hasbox" + (int)Grid, 3);
+        PlayerPrefs.SetInt("hasbox" + (int)Grid, (int)BoxTag.n);
         PlayerPrefs.SetString("BoxGrid" + (int)Grid, "");
         BoxImage.sprite = GiftManager._Instance.BoxImage[3];
         TimeText.gameObject.SetActive(true);
@@ -111,7 +111,7 @@ public class GiftBox : MonoBehaviour
     public int HasBox()
 	{
         Debug.Log((int)Grid+"是否已存在");
-		return PlayerPrefs.GetInt ("hasbox"+(int)Grid, 3);
+		return PlayerPrefs.GetInt ("hasbox"+(int)Grid, (int)BoxTag.n);
 	}
 	public void AddTime(BoxTag tag)
 	{
@@ -159,7 +159,7 @@ public class GiftBox : MonoBehaviour
     public void InitBox()
     {
         Debug.Log("初始化");
-        if (HasBox()==3)
+        if (HasBox()==(int)BoxTag.n)
         {
             BoxImage.sprite = GiftManager._Instance.BoxImage[3];
             TimeText.text = "免费";

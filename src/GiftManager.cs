@@ -36,7 +36,7 @@ public class GiftManager : MonoBehaviour
     {
         for (int i = 0; i < Boxs.Count; i++)
         {
-            if (Boxs[i].HasBox()==3)
+            if (Boxs[i].HasBox()==(int)BoxTag.n)
             {
                 return true;
             }
@@ -48,7 +48,7 @@ public class GiftManager : MonoBehaviour
         Debug.Log("添加宝箱"+(BoxTag)type);
         for (int i = 0; i < Boxs.Count; i++)
         {
-            if (Boxs[i].HasBox()==3)
+            if (Boxs[i].HasBox()==(int)BoxTag.n)
             {
                 Boxs[i].AddGift((BoxTag)type);
                 return;

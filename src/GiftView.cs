@@ -49,7 +49,12 @@ public class GiftView : MonoBehaviour
 		CloseRewardBtn.gameObject.SetActive (false);
 		if (DataMgr.Instance.GetGuide () == 1)
 		{
-			DataMgr.Instance.DiamondNum += 20;
+			// the guide's diamonds are granted on the first opening only
+			if (PlayerPrefs.GetInt ("BoxGuideDiamond", 0) == 0)
+			{
+				PlayerPrefs.SetInt ("BoxGuideDiamond", 1);
+				DataMgr.Instance.DiamondNum += 20;
+			}
 			OpenGuide ();
 		}
 		GameManager.GiftViewIsOn = true;
@@ -74,7 +79,7 @@ public class GiftView : MonoBehaviour
     public void OnExit()
 	{
 		Guide2.SetActive(false);
-		Guide.SetActive (false);
+		CLoseGuide ();
         CG.DOFade(0, 0.2f);
         CG.blocksRaycasts = false;
 		if (Native != null)

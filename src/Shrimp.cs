@@ -183,7 +183,7 @@ public class Shrimp : Fish
     {
 
         float x = dir1 == FishDir.left ? -0.2f : 1.2f;
-        Vector3 pos = new Vector3(x, Random.value, Level._instance.LevelCamera[GameManager.Instance.curStage].transform.position.z);
+        Vector3 pos = new Vector3(x, Random.value, -Level._instance.LevelCamera[GameManager.Instance.curStage].transform.position.z);
 		target1 = Level._instance.LevelCamera[GameManager.Instance.curStage].ViewportToWorldPoint(pos);
 	}
 

@@ -71,10 +71,15 @@ public class SkillView : BasePanel
 
         if (DataMgr.Instance.GetGuide() == 3)
         {
-            DataMgr.Instance.ShieldChip += 4;
-            DataMgr.Instance.HpChip += 4;
-            DataMgr.Instance.SpeedChip += 4;
-            DataMgr.Instance.CoinNum += 150;
+            // the starter kit is granted on the first opening only
+            if (PlayerPrefs.GetInt("SkillGuideKit", 0) == 0)
+            {
+                PlayerPrefs.SetInt("SkillGuideKit", 1);
+                DataMgr.Instance.ShieldChip += 4;
+                DataMgr.Instance.HpChip += 4;
+                DataMgr.Instance.SpeedChip += 4;
+                DataMgr.Instance.CoinNum += 150;
+            }
             Refresh();
             Debug.Log("11111111111111");
             Guide.SetActive(true);

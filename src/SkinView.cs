@@ -212,6 +212,11 @@ public class SkinView : BasePanel
 
     public void UseSkinChip()
     {
+        if (DataMgr.Instance.SkinChip <= 0)
+        {
+            HintMgr.Instance.ShowToast("碎片不足");
+            return;
+        }
         TGAnalyzeEventHelp.AnalyzeEvent("skin_an");
         NeedNum = PlayerPrefs.GetInt("ADSkionNum" + curIndex);
         NeedNum++;

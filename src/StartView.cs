@@ -64,6 +64,7 @@ public class StartView : BasePanel
         }
 
         EnergyMax = DataMgr.Instance.MaxEnergy;
+        EnergyNow = DataMgr.Instance.Energy;
 
 
 		if (EnergyNow>=30)

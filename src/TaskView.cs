@@ -52,9 +52,11 @@ public class TaskView : BasePanel
             taskCenters[2].gameObject.SetActive(true);
         }
 
+        // the tasks fill the shown panels in order
+        int n = 0;
         for (int i = 0; i < taskPanels.Length; i++)
         {
-            taskPanels[i].SetTaskData(gs[i]);
+            if (taskCenters[i].gameObject.activeSelf) taskPanels[i].SetTaskData(gs[n++]);
         }
     }
     /// <summary>

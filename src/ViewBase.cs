@@ -4,6 +4,7 @@ using DG.Tweening;
 public class ViewBase : MonoBehaviour {
 
     public ViewAniType aniType;
+    Tween exitTween;
 	// Use this for initialization
 	void Start () {
 		
@@ -13,6 +14,7 @@ public class ViewBase : MonoBehaviour {
     public virtual void Enter()
     {
         gameObject.SetActive(true);
+        if (exitTween != null) exitTween.Kill();//a pending close must not hide it again
         if (aniType == ViewAniType.Alpha)
         {
             CanvasGroup c = GetComponent<CanvasGroup>();
@@ -27,7 +29,7 @@ public class ViewBase : MonoBehaviour {
         if (aniType == ViewAniType.Alpha)
         {
             CanvasGroup c = GetComponent<CanvasGroup>();
-            DOTween.To(() => c.alpha, x => c.alpha = x, 0, 0.3f).SetUpdate(true).OnComplete(() =>
+            exitTween = DOTween.To(() => c.alpha, x => c.alpha = x, 0, 0.3f).SetUpdate(true).OnComplete(() =>
             {
                 gameObject.SetActive(false);
             });

@@ -151,6 +151,15 @@ namespace Tests
             Assert.Equal(1, DataMgr.Instance.CurrentLevel);
             Assert.Equal(5, DataMgr.Instance.GetGuide());
             Assert.Contains("length 5.5 ", Launch.Screen());
+
+            // A single task stands alone in the middle panel.
+            Launch.Game();
+            DataMgr.Instance.taskDataList.RemoveRange(1, DataMgr.Instance.taskDataList.Count - 1);
+            Launch.Do("click " + SV + "StartBtn");
+            s = Launch.Screen();
+            Assert.Contains(TV + "Task2/Info \"" + DataMgr.Instance.taskDataList[0].des + "\"", s);
+            Assert.DoesNotContain(TV + "Task1", s);
+            Assert.DoesNotContain(TV + "Task3", s);
         }
 
         [Fact]

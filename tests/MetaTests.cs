@@ -124,6 +124,14 @@ namespace Tests
             Launch.Do("click " + Skins + "LeftBtn");
             Launch.Do("click " + Skins + "ChooseBtn");
             Assert.Equal(1, DataMgr.Instance.SkinViewSkinIndex);
+
+            // With no chips left (the chip button shows when ads are off) a chip adds nothing.
+            Launch.Do("click " + Skins + "RightBtn");
+            Launch.Do("click " + Skins + "RightBtn");
+            ((SkinView)UIManager.Instance.GetPanel(PanelType.SkinView)).UseSkinChip();
+            Assert.Contains("toast \"碎片不足\"", Launch.Screen());
+            Assert.Equal(0, DataMgr.Instance.SkinChip);
+            Assert.Equal("(0/4)", Text(Skins + "ChipBtn/Num"));
         }
 
         [Fact]
@@ -152,6 +160,12 @@ namespace Tests
             Launch.Do(Start + "SkillBtn");
             Assert.Equal("4/4", Text(Skill + "ShieldChip"));
             Assert.Equal(150, DataMgr.Instance.CoinNum);
+            Assert.True(Launch.Shown(Skill + "Guide"));
+            // Opened again before the upgrade, it grants nothing more.
+            Launch.Do("click " + Skill + "CloseBtn");
+            Launch.Do(Start + "SkillBtn");
+            Assert.Equal(150, DataMgr.Instance.CoinNum);
+            Assert.Equal(4, DataMgr.Instance.HpChip);
             Assert.True(Launch.Shown(Skill + "Guide"));
             Launch.Do("click " + Skill + "ShieldBtn");
             Assert.Equal(1, DataMgr.Instance.ShieldMaxNum);
@@ -240,7 +254,7 @@ namespace Tests
             Assert.InRange(DataMgr.Instance.CoinNum, 70, 89);
             Assert.Equal("+" + DataMgr.Instance.CoinNum, Text(Gift + "RewardView/Gold/Text"));
             Assert.InRange(DataMgr.Instance.DiamondNum, 9, 11);
-            Assert.Equal(3, GiftManager._Instance.Boxs[0].HasBox());
+            Assert.Equal((int)BoxTag.n, GiftManager._Instance.Boxs[0].HasBox());
             Assert.Equal("免费", Text(Gift + "Boxes/Box1/TimeText"));
             Launch.Do("click " + Gift + "RewardView/CloseBtn");
 
@@ -278,6 +292,8 @@ namespace Tests
                 Assert.Equal(times[i], Text(Gift + "Boxes/Box" + (i + 1) + "/TimeText"));
                 Assert.Equal(dia[i], Text(Gift + "Boxes/Box" + (i + 1) + "/DiaBtn/Need"));
             }
+            // The Lv3 box holds its slot.
+            Assert.False(GiftManager._Instance.HaveNullBox());
 
             // Adding to a running box extends it; the cost follows the time left.
             GiftManager._Instance.Boxs[0].AddGift(BoxTag.Lv1);
@@ -292,7 +308,14 @@ namespace Tests
             DataMgr.Instance.DiamondNum = 12;
             Launch.Do("click " + Gift + "Boxes/Box1/DiaBtn");
             Assert.Equal(0, DataMgr.Instance.DiamondNum);
-            Assert.Equal(3, GiftManager._Instance.Boxs[0].HasBox());
+            Assert.Equal((int)BoxTag.n, GiftManager._Instance.Boxs[0].HasBox());
+
+            // The guide's 20 diamonds come once, however often the screen opens.
+            Launch.Game(() => PlayerPrefs.SetInt("HasGuide", 1));
+            OpenGifts();
+            Launch.Do("click " + Gift + "BackBtn");
+            Launch.Do("click Canvas/LevelView(Clone)/BoxOpenBtn");
+            Assert.Equal(20, DataMgr.Instance.DiamondNum);
         }
 
         [Fact]

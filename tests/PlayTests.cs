@@ -129,6 +129,8 @@ namespace Tests
             foreach (FishType k in new[] { FishType.Shrimp, FishType.Carp, FishType.Tynny, FishType.shuimu })
             {
                 Assert.True(moved(k).magnitude > 0.5f, k + " stayed");
+                // Their targets lie in the fish plane, not behind the camera.
+                Assert.Equal(0f, kinds[k].transform.position.z);
             }
             // The crab walks right from x = 0.5 and turns at the right wall.
             Launch.Do("wait 5");
@@ -227,13 +229,13 @@ namespace Tests
             Assert.Contains(GV + "Baozang", s);
             Propopen chest = Object.FindObjectOfType<Propopen>();
             Assert.Contains("chest (", s);
-            // Seed 3 draws a first-level box (a third-level one would read as an empty slot).
+            // Seed 3 draws a first-level box.
             ParkFish();
             UnityEngine.Random.InitState(3);
             chest.transform.position = p.transform.position;
             Launch.Do("wait 0.2");
             Assert.Contains("toast \"获得宝箱\"", Launch.Screen());
-            Assert.Equal(new[] { 1, 3, 3 }, GiftManager._Instance.Boxs.Select(b => b.HasBox()));
+            Assert.Equal(new[] { 1, (int)BoxTag.n, (int)BoxTag.n }, GiftManager._Instance.Boxs.Select(b => b.HasBox()));
             Launch.Do("wait 2");
             Assert.DoesNotContain("chest", Launch.Screen());
         }
@@ -344,6 +346,9 @@ namespace Tests
             Assert.Equal(end.Diamond, d.DiamondNum);
             Assert.Equal(0, PlayerPrefs.GetInt("MaxLevel"));
             Assert.Contains(LV + "Levels", Launch.Screen());
+            // The next visit rolls afresh.
+            end.OnEnter();
+            Assert.InRange(end.GlodNum, 250, 349);
         }
 
         [Fact]

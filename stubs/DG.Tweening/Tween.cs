@@ -32,6 +32,12 @@ namespace DG.Tweening
         internal TweenCallback onUpdate;
         internal TweenCallback onComplete;
 
+        // Stops the tween where it is, without its OnComplete.
+        public void Kill()
+        {
+            killed = true;
+        }
+
         // Reads the start value (first step after the delay) and writes an eased 0..1 progress.
         internal abstract void Begin();
 

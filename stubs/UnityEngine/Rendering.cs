@@ -25,13 +25,13 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
             Vector3 c = transform.position;
-            return new Vector3(c.x + (v.x - 0.5f) * 2f * m_OrthographicSize * aspect, c.y + (v.y - 0.5f) * 2f * m_OrthographicSize, v.z);
+            return new Vector3(c.x + (v.x - 0.5f) * 2f * m_OrthographicSize * aspect, c.y + (v.y - 0.5f) * 2f * m_OrthographicSize, c.z + v.z);
         }
 
         public Vector3 WorldToViewportPoint(Vector3 w)
         {
             Vector3 c = transform.position;
-            return new Vector3((w.x - c.x) / (2f * m_OrthographicSize * aspect) + 0.5f, (w.y - c.y) / (2f * m_OrthographicSize) + 0.5f, w.z);
+            return new Vector3((w.x - c.x) / (2f * m_OrthographicSize * aspect) + 0.5f, (w.y - c.y) / (2f * m_OrthographicSize) + 0.5f, w.z - c.z);
         }
 
         internal override void OnAttach() => all.Add(this);
