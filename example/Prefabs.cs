@@ -167,7 +167,7 @@ namespace Example
             g.levelText = B.Label(g.transform, "LevelText");
             g.bestTimeText = B.Label(g.transform, "BestTime");
             g.goalTimeTexts = B.Array(3, i => B.Label(g.transform, "GoalTime" + (i + 1)));
-            g.stars = B.Array(3, i => (Transform)B.Img(g.transform, "Star" + (i + 1), false).transform);
+            g.stars = B.Array(3, i => B.Img(g.transform, "Star" + (i + 1), false).transform);
             B.Btn(g.transform, "StartBtn", "开始", g, "StartBtnClick");
             B.Btn(g.transform, "CloseBtn", "关闭", g, "ClosePanel");
             v.goalPanel = g;

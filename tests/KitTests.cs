@@ -1,4 +1,4 @@
-// Jobs 23-33 (the kit's public calls and the helpers) inside a launched game, and the rules they
+// The kit's public calls and the helpers inside a launched game, and the rules they
 // rest on: the ad callbacks' event mapping, online parameters, the ad gate and the file cache index.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Jobs 1-5: the launch, the start screen, level select with its boosts, the task screen and the
+// The launch, the start screen, level select with its boosts, the task screen and the
 // level briefing, driven through the example's scenes with typed commands.
 using System;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 14-22 (meta screens), run through the example's scenes with typed commands, and the rules
+// The meta screens, run through the example's scenes with typed commands, and the rules
 // they rest on: gift codes, skill costs, gift box times and the rating prompt's day logic.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Jobs 6-13: playing a level (steering, spawning, eating, getting hurt, the target marker, chests,
+// Playing a level (steering, spawning, eating, getting hurt, the target marker, chests,
 // pause and the finish), then the rules they rest on: hits, tasks, stages, unlocks and rewards.
 using System;
 using System.Collections.Generic;
@@ -140,7 +140,7 @@ namespace Tests
         [Fact]
         public void EatingAShorterFishGrowsTheFishFillsTheBarTicksItsTaskAndOpensTheNextStage()
         {
-            FishMoveController p = Play();
+            Play();
             Touch(FishType.Shrimp);
             string s = Launch.Screen();
             Assert.Contains(GV + "Progress fill=0.55\n" + GV + "Length \"6.00厘米\"", s);
