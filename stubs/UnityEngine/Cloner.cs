@@ -45,14 +45,13 @@ namespace UnityEngine
             }
             clone.m_Name = src.m_Name + "(Clone)";
             Transform t = clone.m_Transform, s = src.m_Transform;
-            Vector3 ws = s.lossyScale;
             t.m_Parent = parent;
             (parent != null ? parent.m_Children : Engine.roots).Add(t);
             if (parent != null && worldStays)
             {
                 t.position = s.position;
                 t.rotation = s.rotation;
-                t.localScale = Transform.Divide(ws, parent.lossyScale);
+                t.localScale = Transform.Divide(s.lossyScale, parent.lossyScale);
             }
             if (clone.activeInHierarchy)
             {

@@ -23,19 +23,18 @@ namespace UnityEngine
         // A component type asked for a registered GameObject gives that object's component.
         public static Object Load(string path, Type systemTypeInstance)
         {
-            Type type = systemTypeInstance;
             Object asset;
             if (registered.TryGetValue(path, out asset) || loaded.TryGetValue(path, out asset))
             {
-                return type.IsInstanceOfType(asset) ? asset
-                    : asset is GameObject && typeof(Component).IsAssignableFrom(type) ? ((GameObject)asset).GetComponent(type) : null;
+                return systemTypeInstance.IsInstanceOfType(asset) ? asset
+                    : asset is GameObject && typeof(Component).IsAssignableFrom(systemTypeInstance) ? ((GameObject)asset).GetComponent(systemTypeInstance) : null;
             }
             string file = Path.Combine(EngineHost.ResourcesFolder ?? "", path + ".json");
-            if (!typeof(ScriptableObject).IsAssignableFrom(type) || type.IsAbstract || !File.Exists(file))
+            if (!typeof(ScriptableObject).IsAssignableFrom(systemTypeInstance) || systemTypeInstance.IsAbstract || !File.Exists(file))
             {
                 return null;
             }
-            ScriptableObject so = ScriptableObject.CreateInstance(type);
+            ScriptableObject so = ScriptableObject.CreateInstance(systemTypeInstance);
             so.name = Path.GetFileName(path);
             loaded[path] = so;
             JsonUtility.FromJsonOverwrite(File.ReadAllText(file), so);
