@@ -232,9 +232,9 @@ public class DataMgr
 		return PlayerPrefs.GetInt("HasGuide", 0) == 1;
     }
 
-	public void SetGuide(int a)
+	public void SetGuide(int step)
     {
-		PlayerPrefs.SetInt("HasGuide", a);
+		PlayerPrefs.SetInt("HasGuide", step);
 		PlayerPrefs.Save();
     }
 
@@ -385,7 +385,7 @@ public class DataMgr
 	{
 		get
 		{
-			return PlayerPrefs.GetInt("Energy", 30);
+			return PlayerPrefs.GetInt("Energy", MaxEnergy);
 		}
 		set
 		{

@@ -76,8 +76,8 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// 刷新自机的Shield血条
     /// </summary>
-    /// <param name="hp"></param>
-    public void RefreshPlayerShield(float she = 0)
+    /// <param name="shield"></param>
+    public void RefreshPlayerShield(float shield = 0)
     {
         if (DataMgr.Instance.CurrentLevel == 20)
         {
@@ -85,7 +85,7 @@ public class GameManager : MonoBehaviour
         }
         if (gameview != null)
         {
-            gameview.RefreshShield(she);
+            gameview.RefreshShield(shield);
         }
     }
 
@@ -185,7 +185,7 @@ public class GameManager : MonoBehaviour
     public void CheckLevelGoal(float weight, float Hp = 100.0f)
     {
         ((GameView)UIManager.Instance.GetPanel(PanelType.GameView)).SetLength(weight);
-        if (((GameView)UIManager.Instance.GetPanel(PanelType.GameView)).Closing)
+        if (UIManager.Instance.GetPanel(PanelType.GameView).Closing)
         {
             UIManager.Instance.GetPanel(PanelType.GameView).OnEnter();
         }

@@ -19,7 +19,7 @@ public class LevelView : BasePanel
         GiftView.Instance.OnEnter();
         if (DataMgr.Instance.GetGuide()==1)
         {
-            GiftManager._Instance.AddBoxGift(2);
+            GiftManager._Instance.AddBoxGift((int)BoxTag.Lv2);
         }
         TGAnalyzeEventHelp.AnalyzeEvent("mainbox_show");
     }

@@ -31,7 +31,7 @@ public class SkinView : BasePanel
 
     private int HasNum;
 
-    private int NeedNum;
+    private int WatchedNum;
 
     private int curIndex = -1;
 
@@ -119,7 +119,7 @@ public class SkinView : BasePanel
         {
             Destroy(skinParent.GetChild(0).gameObject);
         }
-        GameObject skin = Instantiate(skins[index], skinParent);
+        Instantiate(skins[index], skinParent);
     }
 
     
@@ -185,9 +185,9 @@ public class SkinView : BasePanel
                 {
                     TGAnalyzeEventHelp.AnalyzeEvent("adskinget");
 
-                    NeedNum = PlayerPrefs.GetInt("ADSkionNum" + curIndex);
-                    NeedNum++;
-                    PlayerPrefs.SetInt("ADSkionNum" + curIndex, NeedNum);
+                    WatchedNum = PlayerPrefs.GetInt("ADSkionNum" + curIndex);
+                    WatchedNum++;
+                    PlayerPrefs.SetInt("ADSkionNum" + curIndex, WatchedNum);
                     Debug.Log("已经观看的" + PlayerPrefs.GetInt("ADSkionNum" + curIndex) + "需要的" + SkinUseADNum[curIndex]);
                     if (PlayerPrefs.GetInt("ADSkionNum" + curIndex) >= SkinUseADNum[curIndex])
                     {
@@ -218,10 +218,10 @@ public class SkinView : BasePanel
             return;
         }
         TGAnalyzeEventHelp.AnalyzeEvent("skin_an");
-        NeedNum = PlayerPrefs.GetInt("ADSkionNum" + curIndex);
-        NeedNum++;
+        WatchedNum = PlayerPrefs.GetInt("ADSkionNum" + curIndex);
+        WatchedNum++;
         DataMgr.Instance.SkinChip -= 1;
-        PlayerPrefs.SetInt("ADSkionNum" + curIndex, NeedNum);
+        PlayerPrefs.SetInt("ADSkionNum" + curIndex, WatchedNum);
         Debug.Log("已经观看的" + PlayerPrefs.GetInt("ADSkionNum" + curIndex) + "需要的" + SkinUseADNum[curIndex]);
         if (PlayerPrefs.GetInt("ADSkionNum" + curIndex) >= SkinUseADNum[curIndex])
         {

@@ -67,7 +67,7 @@ public class StartView : BasePanel
         EnergyNow = DataMgr.Instance.Energy;
 
 
-		if (EnergyNow>=30)
+		if (EnergyNow>=EnergyMax)
 		{
 			timeText.gameObject.SetActive(false);
 		}

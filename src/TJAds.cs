@@ -40,7 +40,7 @@ public static class TJAds
 	
 	public static void ShowBanner()
 	{
-		ShowBanner(new Param{place = (Place)81});
+		ShowBanner(new Param{place = Place.bottom});
 	}
 	
 	public static void ShowBanner(Param param)

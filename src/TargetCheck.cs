@@ -99,11 +99,11 @@ public class TargetCheck : MonoBehaviour
             Vector3 toVector = fishPosition - selfPosition;
             targetArrow.rotation = Quaternion.FromToRotation(fromVector3, toVector);
             player.TargetDir(targetArrow.eulerAngles, false);
-            Vector2 arrowPose = (Vector2)Camera.main.WorldToViewportPoint(player.transform.position);
+            Vector2 arrowPose = Camera.main.WorldToViewportPoint(player.transform.position);
             targetArrow.localPosition = new Vector2((arrowPose.x - 0.5f) * targetArrow.parent.GetComponent<RectTransform>().rect.width,
                 (arrowPose.y - 0.5f) * targetArrow.parent.GetComponent<RectTransform>().rect.height);
         
-            Vector2 frameArrow = (Vector2)Camera.main.WorldToViewportPoint(targetFish.transform.TransformPoint(targetFish.GetComponent<BoxCollider2D>().offset));
+            Vector2 frameArrow = Camera.main.WorldToViewportPoint(targetFish.transform.TransformPoint(targetFish.GetComponent<BoxCollider2D>().offset));
             targetFrame.localPosition = new Vector2((frameArrow.x - 0.5f) * targetFrame.parent.GetComponent<RectTransform>().rect.width,
                 (frameArrow.y - 0.5f) * targetFrame.parent.GetComponent<RectTransform>().rect.height);
         
