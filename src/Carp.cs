@@ -6,7 +6,7 @@ using UnityEngine;
 public class Carp : Fish
 {
     private Transform target;
-    private Vector3 target1;
+    private Vector3 targetPos;
     private Rigidbody2D rig;
     /// <summary>
     /// 移动方向
@@ -35,8 +35,8 @@ public class Carp : Fish
     void Free()
     {
         transform.localEulerAngles = Vector3.zero;
-        transform.position = Vector3.MoveTowards(transform.position, target1, Speed * Time.deltaTime);
-        if (Vector3.Distance(transform.position, target1) <= 10)
+        transform.position = Vector3.MoveTowards(transform.position, targetPos, Speed * Time.deltaTime);
+        if (Vector3.Distance(transform.position, targetPos) <= 10)
         {
             dir1 = dir1 == FishDir.left ? FishDir.right : FishDir.left;
             ChangeDir();
@@ -65,9 +65,9 @@ public class Carp : Fish
 
     void SetTarget()
     {
-        float v1 = dir1 == FishDir.left ? -0.2f : 1.2f;
-        Vector3 v = new Vector3(v1, Random.value, -Level._instance.LevelCamera[GameManager.Instance.curStage].transform.position.z);
-        target1 = Level._instance.LevelCamera[GameManager.Instance.curStage].ViewportToWorldPoint(v);
+        float x = dir1 == FishDir.left ? -0.2f : 1.2f;
+        Vector3 pos = new Vector3(x, Random.value, -Level._instance.LevelCamera[GameManager.Instance.curStage].transform.position.z);
+        targetPos = Level._instance.LevelCamera[GameManager.Instance.curStage].ViewportToWorldPoint(pos);
     }
 
     /// <summary>

@@ -18,14 +18,14 @@ public class EffectMgr : MonoBehaviour
         
     }
 
-    public void PlayCoinEffect(Vector3 pos1,Vector3 pos2)
+    public void PlayCoinEffect(Vector3 startPos,Vector3 endLocalPos)
     {
         for (int i = 0; i < 10; i++)
         {
             var g = Instantiate(coinPre, coinParent);
             g.transform.SetParent(coinParent);
-            g.transform.position = pos1;
-            g.transform.DOLocalMove(pos2, 0.7f).SetDelay(0.1f+ i*0.1f).OnComplete
+            g.transform.position = startPos;
+            g.transform.DOLocalMove(endLocalPos, 0.7f).SetDelay(0.1f+ i*0.1f).OnComplete
                 (() => {
                     SoundManger.Instance.PlaySound(coinAudio);
                     Destroy(g.gameObject); });

@@ -99,15 +99,15 @@ public class FPS : MonoBehaviour
     /// </summary>
     int IsStandFPS()
     {
-        float _aveFPS = 0;
+        float fpsSum = 0;
         for (int i = 0; i < fpsArray.Length; i++)
         {
-            _aveFPS += fpsArray[i];
+            fpsSum += fpsArray[i];
         }
 
         // The average is over all eight slots; below 15 returns 1 (50%), below 25 returns 2 (70%),
         // and anything else returns 0.
-        float aveFPS = _aveFPS / fpsArray.Length;
+        float aveFPS = fpsSum / fpsArray.Length;
 
         
         // 低于15帧，分辨率降到原来50%

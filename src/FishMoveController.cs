@@ -364,10 +364,10 @@ public class FishMoveController : Fish
             StartCoroutine("HurtCD");
             if (Shield > 0)
             {
-                var vv = Shield - Hunt;
-                if (vv < 0)
+                var shieldLeft = Shield - Hunt;
+                if (shieldLeft < 0)
                 {
-                    Hp += vv;
+                    Hp += shieldLeft;
                     Shield = 0;
                 }
                 else

@@ -88,9 +88,8 @@ public class GiftBox : MonoBehaviour
             DiaButton.gameObject.SetActive(false);
         }
         long value = UtilTools.LongParse(endtime, 0);
-		DateTime str = new DateTime(value);
-		DateTime a = DateTime.Now;
-        int timeOffset = (int)(str - a).TotalSeconds;
+		DateTime endDate = new DateTime(value);
+        int timeOffset = (int)(endDate - DateTime.Now).TotalSeconds;
 		TimeText.text = UtilTools.TimeFormatWithoutHour (timeOffset);
         if (timeOffset <= 0)
         {
@@ -117,7 +116,7 @@ public class GiftBox : MonoBehaviour
 	{
         boxTag = tag;
         Debug.Log("添加时间");
-		string bb = PlayerPrefs.GetString ("BoxGrid" + (int)Grid);
+		string savedEnd = PlayerPrefs.GetString ("BoxGrid" + (int)Grid);
 		switch (tag)
 		{
 		case BoxTag.Lv1:
@@ -138,12 +137,12 @@ public class GiftBox : MonoBehaviour
             Dia = BoxTime / 10 + 1;
         NeedDiaText.text = "-" + Dia;
         Debug.Log("时间长度"+BoxTime);
-		if (string.IsNullOrEmpty (bb))
+		if (string.IsNullOrEmpty (savedEnd))
 		{
 			PlayerPrefs.SetString ("BoxGrid" + (int)Grid, DateTime.Now.AddSeconds (BoxTime).Ticks.ToString ());
 		}else
 		{
-			long value = UtilTools.LongParse (bb,0);
+			long value = UtilTools.LongParse (savedEnd,0);
 			DateTime endtime = new DateTime (value);
 			if ((endtime - DateTime.Now).TotalSeconds < 0)
 			{

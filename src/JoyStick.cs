@@ -8,7 +8,7 @@ public class JoyStick : ScrollRect
 {
     private Vector2 direction;//方向
     private float radius;//摇杆背景的半径
-    private float currencyRadius;//摇杆当前半径
+    private float currentRadius;//摇杆当前半径
 
     public bool isStart;
     protected override void Awake()
@@ -79,8 +79,8 @@ public class JoyStick : ScrollRect
             contentPosition = contentPosition.normalized * this.radius;//使用向量的单位向量然后乘以半径，此时xy坐标值保持在圆的周围
             SetContentAnchoredPosition(contentPosition);   //把这个值赋给摇杆
         }
-        currencyRadius = Mathf.Clamp(contentPosition.magnitude, 0, radius) / radius;
-        direction = contentPosition.normalized * currencyRadius;    //新的向量除以半径，得出该向量模长的长度
+        currentRadius = Mathf.Clamp(contentPosition.magnitude, 0, radius) / radius;
+        direction = contentPosition.normalized * currentRadius;    //新的向量除以半径，得出该向量模长的长度
         FishMoveController.Instance.Move(direction);
     }
 

@@ -21,7 +21,7 @@ public class JoystickControl : MonoBehaviour
     /// <summary>
     /// 记录JoyS类中，是否SpeedUp commond 的开关
     /// </summary>
-    private bool ISuP = false;
+    private bool isSpeedUpReleased = false;
 
     void Awake()
     {
@@ -32,7 +32,7 @@ public class JoystickControl : MonoBehaviour
     {
         SpeedTimeMax = DataMgr.Instance.GetSpeedMax();
         SpeedTimeUse = SpeedTimeMax;
-        this.ISuP = true;
+        this.isSpeedUpReleased = true;
 
         GameManager.gameEvent += GameEvent;
 
@@ -127,7 +127,7 @@ public class JoystickControl : MonoBehaviour
         }
         else
         {
-            if (!DataMgr.Instance.IsADSpeed && this.ISuP && SpeedTimeUse < SpeedTimeMax)
+            if (!DataMgr.Instance.IsADSpeed && this.isSpeedUpReleased && SpeedTimeUse < SpeedTimeMax)
             {
                 this.SpeedTimeUse += Time.fixedDeltaTime * 6;
                 this.SpeedTimeShow.fillAmount = SpeedTimeUse / SpeedTimeMax;
@@ -178,12 +178,12 @@ public class JoystickControl : MonoBehaviour
         TGAnalyzeEventHelp.AnalyzeEvent("speedup_rate");
 
         this.isSpeedUp = true;
-        this.ISuP = false;
+        this.isSpeedUpReleased = false;
     }
 
     public void StopAddSpeed()
     {
-        this.ISuP = true;
+        this.isSpeedUpReleased = true;
         this.isSpeedUp = false;
     }
 

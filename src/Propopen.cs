@@ -38,13 +38,13 @@ public class Propopen : MonoBehaviour
             Ani.SetBool("Open",true);
             HintMgr.Instance.ShowToast("获得宝箱");
             TGAnalyzeEventHelp.AnalyzeEvent("box_task");
-            // The int overload of Range excludes its upper bound, so Xx is 1, 2 or 3, picking
+            // The int overload of Range excludes its upper bound, so gift is 1, 2 or 3, picking
             // blood, Shield or Faster with equal odds.
-            int Xx = UnityEngine.Random.Range(1, 4);
+            int gift = UnityEngine.Random.Range(1, 4);
             // Disabled before the gift is granted, so further trigger contacts during the open
             // animation give nothing more.
             this.transform.GetComponent<Collider2D>().enabled = false;
-            switch (Xx)
+            switch (gift)
             {
                 case 1:
                     GiftManager._Instance.AddBoxGift((int)E_BoxGift.blood);

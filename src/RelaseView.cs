@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public class RelaseView : BasePanel
 {
     public Text Timetext;
-    private int TimeMax;
+    private int timeLeft;
 
     public GameObject TimeOut;
     public GameObject FailGame;//失败页面
@@ -28,8 +28,8 @@ public class RelaseView : BasePanel
             {
                 TimeOut.SetActive(true);
                 FailGame.SetActive(false);
-                TimeMax = 5;
-                Timetext.text = "" + TimeMax;
+                timeLeft = 5;
+                Timetext.text = "" + timeLeft;
                 StartCoroutine("TimeCut");
             }
         }
@@ -50,11 +50,11 @@ public class RelaseView : BasePanel
     }
     IEnumerator TimeCut ()
     {
-        while (TimeMax > 0)
+        while (timeLeft > 0)
         {
             yield return new WaitForSecondsRealtime(1f);
-            TimeMax--;
-            Timetext.text = "" + TimeMax;
+            timeLeft--;
+            Timetext.text = "" + timeLeft;
         }
         TimeOut.SetActive(false);
         FailGame.SetActive(true);

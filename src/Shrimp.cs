@@ -145,13 +145,13 @@ public class Shrimp : Fish
 		transform.localScale = scale;
 	}
 
-	private Vector3 target1;
+	private Vector3 targetPos;
 	Rigidbody2D rig;
 	private void Free()
     {
 		transform.localEulerAngles = Vector3.zero;
-		transform.position = Vector3.MoveTowards(transform.position, target1, Speed * Time.deltaTime);
-		if (Vector3.Distance(transform.position, target1) <= 10f)
+		transform.position = Vector3.MoveTowards(transform.position, targetPos, Speed * Time.deltaTime);
+		if (Vector3.Distance(transform.position, targetPos) <= 10f)
 		{
 			dir1 = dir1 == FishDir.left ? FishDir.right : FishDir.left;
 			ChangeDir();
@@ -184,7 +184,7 @@ public class Shrimp : Fish
 
         float x = dir1 == FishDir.left ? -0.2f : 1.2f;
         Vector3 pos = new Vector3(x, Random.value, -Level._instance.LevelCamera[GameManager.Instance.curStage].transform.position.z);
-		target1 = Level._instance.LevelCamera[GameManager.Instance.curStage].ViewportToWorldPoint(pos);
+		targetPos = Level._instance.LevelCamera[GameManager.Instance.curStage].ViewportToWorldPoint(pos);
 	}
 
 	public override void FixedUpdate()

@@ -28,7 +28,7 @@ public class SkillView : BasePanel
     public GameObject Guide1;
     private float Glod;
     public Button AddGlod;
-    void Glodv()
+    void OpenGoldView()
     {
         UIManager.Instance.GetPanel(PanelType.GoldView).OnEnter();
     }
@@ -54,7 +54,7 @@ public class SkillView : BasePanel
     void Start()
     {
         AddGlod.gameObject.SetActive(TJCfgHelp.TJCfgCanShowAD());
-        AddGlod.onClick.AddListener(Glodv);
+        AddGlod.onClick.AddListener(OpenGoldView);
         ShieldButton.onClick.AddListener(SheildUpGrade);//升级护盾
         HpButton.onClick.AddListener(HpUpgrade);//升级
         SpeedButton.onClick.AddListener(SpeedUpGrade);//升级耐力

@@ -12,7 +12,7 @@ public class SkinChange : MonoBehaviour
     private int CurrentSkin;
     public Text ADNum;
     public GameObject JumpBtn;
-    private int NeedNum;
+    private int WatchedNum;
     public GameObject go;
     void Start()
     {
@@ -79,8 +79,8 @@ public class SkinChange : MonoBehaviour
             }
         }
         Debug.Log("当前皮肤" + CurrentSkin);
-        NeedNum = PlayerPrefs.GetInt("ADSkionNum" + CurrentSkin);
-        ADNum.text = "(" + NeedNum + "/5)";
+        WatchedNum = PlayerPrefs.GetInt("ADSkionNum" + CurrentSkin);
+        ADNum.text = "(" + WatchedNum + "/5)";
     }
     public void UseSkin()
     {
@@ -93,10 +93,10 @@ public class SkinChange : MonoBehaviour
                 Debug.Log(CurrentSkin);
                 DataMgr.Instance.CurSkinIndex = CurrentSkin;
                
-                NeedNum++;
-                PlayerPrefs.SetInt("ADSkionNum" + CurrentSkin, NeedNum);
+                WatchedNum++;
+                PlayerPrefs.SetInt("ADSkionNum" + CurrentSkin, WatchedNum);
                 Debug.Log(DataMgr.Instance.CurSkinIndex);
-                if (NeedNum>=5)
+                if (WatchedNum>=5)
                 {
                     DataMgr.Instance.UnlockSkin(CurrentSkin);
                 }

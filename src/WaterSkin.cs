@@ -32,7 +32,7 @@ public class WaterSkin: MonoBehaviour
     /// </summary>
     public GameObject[] buttons;
     private int HasNum;
-    private int NeedNum;
+    private int WatchedNum;
 
     public Text SkinChipText;
     public Text AdNumPrice;
@@ -159,9 +159,9 @@ public class WaterSkin: MonoBehaviour
                 if (ok)
                 {
                     TGAnalyzeEventHelp.AnalyzeEvent("adskinwaterget");
-                    NeedNum = PlayerPrefs.GetInt("ADWaterNum" + curIndex);
-                    NeedNum++;
-                    PlayerPrefs.SetInt("ADWaterNum" + curIndex,NeedNum);
+                    WatchedNum = PlayerPrefs.GetInt("ADWaterNum" + curIndex);
+                    WatchedNum++;
+                    PlayerPrefs.SetInt("ADWaterNum" + curIndex,WatchedNum);
                     Debug.Log("已经观看的" + PlayerPrefs.GetInt("ADWaterNum" + curIndex) + "需要的" + SkinUseADNum[curIndex]);
                     if (PlayerPrefs.GetInt("ADWaterNum" + curIndex) >= SkinUseADNum[curIndex])
                     {
@@ -188,10 +188,10 @@ public class WaterSkin: MonoBehaviour
         if (DataMgr.Instance.SkinChip > 0)
         {
             TGAnalyzeEventHelp.AnalyzeEvent("skin_sea");
-            NeedNum = PlayerPrefs.GetInt("ADWaterNum" + curIndex);
-            NeedNum++;
+            WatchedNum = PlayerPrefs.GetInt("ADWaterNum" + curIndex);
+            WatchedNum++;
             DataMgr.Instance.SkinChip -= 1;
-            PlayerPrefs.SetInt("ADWaterNum" + curIndex,NeedNum);
+            PlayerPrefs.SetInt("ADWaterNum" + curIndex,WatchedNum);
             Debug.Log("已经观看的" + PlayerPrefs.GetInt("ADWaterNum" + curIndex) + "需要的" + SkinUseADNum[curIndex]);
             if (PlayerPrefs.GetInt("ADWaterNum" + curIndex) >= SkinUseADNum[curIndex])
             {

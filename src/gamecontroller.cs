@@ -37,7 +37,7 @@ public class gamecontroller : MonoBehaviour
 		});
 	}
 
-	void GCCCCC()
+	void CollectGarbage()
     {
 		System.GC.Collect();
 	}
